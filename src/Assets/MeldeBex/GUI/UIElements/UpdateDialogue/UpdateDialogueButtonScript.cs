@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Assets.MeldeBex.GUI.UIElements.UpdateDialogue
+{
+    /// <summary>
+    /// Sends the player to the store page to install an update.
+    /// </summary>
+    class UpdateDialogueButtonScript : MonoBehaviour
+    {
+        public void UpdateClicked()
+        {
+            Application.OpenURL("market://details?id=com.jalvaria.android2");
+        }
+    }
+}

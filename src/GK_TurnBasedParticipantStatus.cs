@@ -1,0 +1,11 @@
+/// <summary>
+/// Explicit values 0 to 5; Unknown at 0 is the default.
+/// </summary>
+public enum GK_TurnBasedParticipantStatus {
+	Unknown = 0,
+	Invited = 1,
+	Declined = 2,
+	Matching = 3,
+	Active = 4,
+	Done = 5
+}

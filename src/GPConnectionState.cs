@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// STATE_UNCONFIGURED is 0, so an unassigned value reads as unconfigured.
+/// </summary>
+public enum GPConnectionState {
+	STATE_UNCONFIGURED = 0,
+	STATE_DISCONNECTED = 1,
+	STATE_CONNECTING = 2,
+	STATE_CONNECTED = 3
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Recently updated first is 0, the default sort order.
+/// </summary>
+public enum GP_QuestSortOrder {
+	SORT_ORDER_RECENTLY_UPDATED_FIRST = 0,
+	SORT_ORDER_ENDING_SOON_FIRST = 1
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Explicit values match GK_MatchSendDataMode and GP_RTM_MessageType.
+/// </summary>
+public enum GP_RTM_PackageType {
+	RELIABLE = 0,
+	UNRELIABLE = 1
+}

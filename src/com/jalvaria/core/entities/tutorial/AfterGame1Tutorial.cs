@@ -1,0 +1,9 @@
+namespace com.jalvaria.core.entities.tutorial
+{
+    /// <summary>
+    /// Adds no members to Tutorial; only its type sets it apart.
+    /// </summary>
+    public class AfterGame1Tutorial : Tutorial
+    {
+    }
+}
