@@ -1,6 +1,5 @@
 using Assets.MeldeBex.Services;
 using UnityEngine;
-using EasterEgg = com.jalvaria.core.entities.easteregg.EasterEgg;
 
 public class EasterEggScript : MonoBehaviour {
 

@@ -15,7 +15,6 @@ using Assets.MeldeBex.Application;
 using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.dto.app.request;
 using com.jalvaria.core.dto.app.response;
-using com.jalvaria.core.dto.app.order;
 using com.jalvaria.core.exception.rest.annotation;
 
 using OperatingSystem = com.jalvaria.core.entities.principal.player.OperatingSystem;

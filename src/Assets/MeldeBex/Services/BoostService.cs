@@ -268,7 +268,7 @@ namespace Assets.MeldeBex.Services
             getItemTask.ExecuteTask(delegate(ItemsResponse itemsResponse)
             {
                 ApplicationHandler.UpdateItems(itemsResponse.items);
-            });
+            }, null);
         }
 
         /// <summary>

@@ -91,7 +91,7 @@ namespace Assets.MeldeBex.Services
         {
             Item item = easterEgg.item;
 
-            ItemService.AddItemToPlayer(item);
+            ItemService.AddItemToPlayer(item, false);
 
             ItemFoundAction itemFoundAction = new ItemFoundAction();
             ActionService.FillCommonFieldsInAction(itemFoundAction);

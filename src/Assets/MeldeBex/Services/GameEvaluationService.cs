@@ -52,7 +52,7 @@ namespace Assets.MeldeBex.Services
                 List<ItemLootedAction> itemLootedActions = new List<ItemLootedAction>();
                 foreach (DebriefItem debriefItem in gainDebrief)
                 {
-                    ItemService.AddItemToPlayer(debriefItem.item);
+                    ItemService.AddItemToPlayer(debriefItem.item, false);
 
                     var itemLootedAction = new ItemLootedAction();
                     itemLootedAction.item = debriefItem.item;

@@ -7,6 +7,7 @@ using Assets.MeldeBex.Service;
 using Assets.MeldeBex.Utils;
 using com.jalvaria.core.entities.game;
 using com.jalvaria.core.entities.item;
+using com.jalvaria.core.entities.item.boost;
 using com.jalvaria.core.entities.item.loot;
 using Utils;
 

@@ -52,7 +52,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
         /// </summary>
         private String saltFromServer;
         /// <summary>
-        /// Stays Sex.NONE until a gender button or Init sets it, and NONE is never sent or stored.
+        /// Stays Sex.UNDEFINED until a gender button or Init sets it, and UNDEFINED is never sent or stored.
         /// </summary>
         private Sex gender;
         JalvariaApplication application;
@@ -173,9 +173,9 @@ namespace Assets.MeldeBex.MainMenu.Profile
                                                     //inputs are same inputs as stored
                                                     if (minAge == playerProfile.minAge && minAge != null || minAge == null)
                                                     {
-                                                        // A stored null gender matches NONE, meaning no
+                                                        // A stored null gender matches UNDEFINED, meaning no
                                                         // button was chosen.
-                                                        if (Sex.Equals(gender, application.playerProfile.gender) || application.playerProfile.gender == null && gender == Sex.NONE)
+                                                        if (Sex.Equals(gender, application.playerProfile.gender) || application.playerProfile.gender == null && gender == Sex.UNDEFINED)
                                                         {
                                                             // With nothing changed the screen simply closes and
                                                             // no request is made.
@@ -391,7 +391,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
             {
                 action.country = country;
             }
-            if (gender != Sex.NONE)
+            if (gender != Sex.UNDEFINED)
             {
                 action.gender = gender;
             }
@@ -445,7 +445,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
                 {
                     application.playerProfile.country = country;
                 }
-                if (gender != Sex.NONE)
+                if (gender != Sex.UNDEFINED)
                 {
                     // These lines write to the cached playerProfile, which is the same object that
                     // application.playerProfile was read from in SaveButtonPressed.

@@ -136,7 +136,7 @@ namespace Assets.MeldeBex.MainMenu.WinDialogue
             }
             
             // Rejects the form unless a gender has been chosen through SetIsMale.
-            if (gender == Sex.NONE)
+            if (gender == Sex.UNDEFINED)
             {
                 DisplayErrorMessage("genderFailed");
                 return;

@@ -1,9 +1,6 @@
 using System;
-using com.jalvaria.core.ws.boot.data;
 using UnityEngine;
 using UnityEngine.UI;
-using com.jalvaria.core.dto.boot.request;
-using com.jalvaria.core.dto.boot.response;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.MainMenu;
 using Assets.MeldeBex.Request;

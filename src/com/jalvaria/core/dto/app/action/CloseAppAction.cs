@@ -1,0 +1,6 @@
+namespace com.jalvaria.core.dto.app.action
+{
+    public class CloseAppAction : AbstractAppAction
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.dto.app.action
+{
+    public class LotteryModeChangeAction : AbstractAppAction
+    {
+        public bool manual { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.jalvaria.core.dto.app.response
+{
+    public class AbstractAppResponseObject
+    {
+        public AbstractAppResponseObject()
+        {
+        }
+    }
+}

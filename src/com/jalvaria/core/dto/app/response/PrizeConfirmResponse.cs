@@ -1,0 +1,6 @@
+namespace com.jalvaria.core.dto.app.response
+{
+    public class PrizeConfirmResponse : AbstractAppResponseObject
+    {
+    }
+}

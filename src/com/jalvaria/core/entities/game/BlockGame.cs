@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.game
+{
+    public class BlockGame : Game
+    {
+        public GameQuestion question { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.game
+{
+    public class GameMedia : AbstractEntity
+    {
+        public string mediaUrl { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.jalvaria.core.entities.game
+{
+    public class OneHandedBanditGame : Game
+    {
+    }
+}

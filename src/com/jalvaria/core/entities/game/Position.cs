@@ -1,0 +1,8 @@
+namespace com.jalvaria.core.entities.game
+{
+    public class Position
+    {
+        public float x { get; set; }
+        public float y { get; set; }
+    }
+}

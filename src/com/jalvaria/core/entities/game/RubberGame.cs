@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.game
+{
+    public class RubberGame : Game
+    {
+        public GameQuestion question { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.item
+{
+    public class CoinBag : Item
+    {
+        public int coins { get; set; }
+    }
+}

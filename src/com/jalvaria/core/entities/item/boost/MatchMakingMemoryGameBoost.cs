@@ -1,0 +1,6 @@
+namespace com.jalvaria.core.entities.item.boost
+{
+    public class MatchMakingMemoryGameBoost : Boost
+    {
+    }
+}

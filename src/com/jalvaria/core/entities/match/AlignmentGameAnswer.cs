@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.match
+{
+    public class AlignmentGameAnswer : GameAnswer
+    {
+        public string offsets { get; set; }
+    }
+}

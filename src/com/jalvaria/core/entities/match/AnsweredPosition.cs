@@ -1,0 +1,8 @@
+namespace com.jalvaria.core.entities.match
+{
+    public class AnsweredPosition
+    {
+        public float x { get; set; }
+        public float y { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace com.jalvaria.core.entities.match
+{
+    public abstract class GameAnswer
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.jalvaria.core.entities.match
+{
+    public class OrderingGameAnswer : GameAnswer
+    {
+        public string orders { get; set; }
+    }
+}
