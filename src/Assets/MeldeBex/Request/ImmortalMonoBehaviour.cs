@@ -10,6 +10,7 @@ namespace Assets.MeldeBex.Request
     using com.jalvaria.core.dto.app.request;
     using com.jalvaria.core.dto.app.response;
     using UnityEngine;
+    using Logger = global::Logger;
     using UnityEngine.SceneManagement;
     using com.jalvaria.core.dto.app;
     using Assets.MeldeBex.MainMenu;
@@ -201,14 +202,14 @@ namespace Assets.MeldeBex.Request
                     {
                         foreach (GameObject fullScreenPanel in fullScreenPanels)
                         { 
-                            if (fullScreenPanel.GetComponent<PanelPropertiesScript>().panelName == FullScreenPanels.ProfilePage)
+                            if (fullScreenPanel.GetComponent<PanelPropertiesScript>().panelName == FullScreenPanels.Profile)
                             {
                                 Assets.MeldeBex.MainMenu.Profile.ProfileScript script = fullScreenPanel.GetComponent<Assets.MeldeBex.MainMenu.Profile.ProfileScript>();
                                 if (script != null)
                                 {
                                     script.Init();
                                 }
-                                // Only the first panel named ProfilePage is initialised.
+                                // Only the first panel named Profile is initialised.
                                 break;
                             }
                         }

@@ -5,9 +5,9 @@ namespace Assets.MeldeBex.MainMenu.Profile
     using Assets.MeldeBex.Application;
     using Assets.MeldeBex.Services;
 
-    using Wagamama.Utils;
 
     using UnityEngine;
+    using Logger = global::Logger;
     using UnityEngine.UI;
 
     /// <summary>

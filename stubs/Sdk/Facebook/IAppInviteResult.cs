@@ -1,0 +1,7 @@
+// Stands in for the Facebook SDK's IAppInviteResult, named only in src/'s IMobileFacebook.
+namespace Facebook.Unity
+{
+    public interface IAppInviteResult : IResult
+    {
+    }
+}
