@@ -3,10 +3,8 @@ using Assets.MeldeBex.MainMenu.Items;
 using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.entities.item;
 using com.jalvaria.core.entities.item.boost;
-using Assets.MeldeBex.GUI.UIElements.Logging;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.Shop;
-using Assets.MeldeBex.Shop.ShopSpAnimation;
 using Assets.MeldeBex.Utils;
 using UnityEngine;
 using UnityEngine.UI;
@@ -260,6 +258,10 @@ using System;
 					BlockGameBoost blockBoost = new BlockGameBoost();
 					blockBoost = (BlockGameBoost)BoostService.SetInitialGameAmounts(blockBoost);
 					return blockBoost;
+				case Items.Diamond:
+					Diamond diamond = new Diamond();
+					diamond = (Diamond)BoostService.SetInitialGameAmounts(diamond);
+					return diamond;
 				default:
 					Debug.LogError("An error happened at creating an item!");
 					return null;

@@ -22,4 +22,12 @@ public class ChangeScenesScript: MonoBehaviour
         logger.Debug("start game clicked!");
         Assets.MeldeBex.Games.SubGameLoaderScript.LoadLevel(gameType, questType);
     }
+
+    /// <summary>
+    /// For the play button of a game selection tile, whose game belongs to no quest.
+    /// </summary>
+    public void StartGame()
+    {
+        StartGame(null);
+    }
 }

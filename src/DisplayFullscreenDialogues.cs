@@ -1,4 +1,3 @@
-using Assets.MeldeBex.GUI.UIElements.RetryDialogue;
 using Assets.MeldeBex.MainMenu.TreasureGainedDialogue;
 using UnityEngine.Events;
 

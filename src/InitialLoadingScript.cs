@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 using com.jalvaria.core.entities.principal.player;
 
-using Assets.MeldeBex.Controller;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.Task;
 using Assets.MeldeBex.Utils;

@@ -10,7 +10,6 @@ using Assets.MeldeBex.Utils;
 using com.jalvaria.core.exception.rest.annotation;
 using com.jalvaria.core.dto.app.request;
 using com.jalvaria.core.dto.app.action;
-using Assets.MeldeBex.GUI.UIElements.Logging;
 using Assets.MeldeBex.MainMenu;
 
 /// <summary>

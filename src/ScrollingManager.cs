@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.MeldeBex.GUI.Quest;
 using Assets.MeldeBex.MainMenu;
-using Assets.MeldeBex.Messages;
 using Assets.MeldeBex.PushNotification;
 using Assets.MeldeBex.Request;
 using Assets.MeldeBex.TutorialManager;

@@ -2,7 +2,6 @@ using com.jalvaria.core.entities.item;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.MeldeBex.Application;
-using Assets.MeldeBex.Scripts;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.Utils;
 

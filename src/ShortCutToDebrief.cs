@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.MeldeBex.MainMenu;
-using Assets.MeldeBex.Account;
-using Assets.MeldeBex.Raffle;
 
 public class ShortCutToDebrief : MonoBehaviour {
 

@@ -1,26 +1,14 @@
 using UnityEngine;
 using Assets.MeldeBex.MainMenu;
-using Assets.MeldeBex.Styling;
-using Assets.MeldeBex.Utils.CompositionHelper;
 using System.Collections;
-using Assets.MeldeBex.Raffle;
 using Assets.MeldeBex.TutorialManager;
-using Assets.MeldeBex.BoosterManager;
 using Assets.MeldeBex.Services;
-using Assets.MeldeBex.MainMenu.DebriefingScene;
 using System.Collections.Generic;
-using Assets.MeldeBex.BoosterManager.StoreView;
 using Assets.MeldeBex.Task;
-using Assets.MeldeBex.PrizeDistribution;
 using Assets.MeldeBex.MainMenu.ActiveBoosts;
-using Assets.MeldeBex.Purchases;
 using Assets.MeldeBex.Utils;
 using Assets.MeldeBex.GameSelection;
-using Assets.MeldeBex.MainMenu.SpaceBoosts;
-using Assets.MeldeBex.SpaceBoosterManager;
 using Assets.MeldeBex.Request;
-using Assets.MeldeBex.MainMenu.PlayBoosterView;
-using Assets.MeldeBex.PlayBoosterManager;
 using UnityEngine.UI;
 
 /// <summary>

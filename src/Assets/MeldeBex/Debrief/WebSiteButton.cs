@@ -23,7 +23,7 @@ namespace Assets.MeldeBex.Debrief
                 GameObject.Find("LandscapeCanvas").GetComponent<SoundSystem>().PlaySoundEffect("button");
 
                 //find the url from the lookupdictionary and open it
-                Application.OpenURL(DebriefScreenLoader.GetWebAddress());
+                UnityEngine.Application.OpenURL(DebriefScreenLoader.GetWebAddress());
             }
         }
 

@@ -2,6 +2,7 @@ using Assets.AppEntities;
 using com.jalvaria.core.entities.game;
 using com.jalvaria.core.entities.match;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Assets.MeldeBex.Games
@@ -53,10 +54,10 @@ namespace Assets.MeldeBex.Games
 		{
 			// This skips the first and last wheel. Only the indices 1 to Length-2 are reported and
 			// scored.
-			string text = coordinatesOfWheels[1].ToString();
+			string text = coordinatesOfWheels[1].ToString(CultureInfo.InvariantCulture);
 			for (int i = 2; i < coordinatesOfWheels.Length - 1; i++)
 			{
-				text = text + "," + coordinatesOfWheels[i];
+				text = text + "," + coordinatesOfWheels[i].ToString(CultureInfo.InvariantCulture);
 			}
 			AlignmentGameAnswer alignmentGameAnswer = new AlignmentGameAnswer();
 			alignmentGameAnswer.offsets = text;

@@ -10,7 +10,6 @@ using com.jalvaria.core.entities.quest;
 using Assets.AppEntities;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.Request;
-using Assets.MeldeBex.Statics;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.GUI.Quest;
 using Assets.MeldeBex.Games.Integration;
@@ -198,6 +197,7 @@ namespace Assets.MeldeBex.Games {
         /// </summary>
         public static void LoadLevel(GameType subGame, QuestType? questType) {
             DebriefScreenLoader.postRequestSendAlready = false;
+            appGame = null;
             logger.Debug("inside LoadLevel");
             SubGameLoaderScript.questType = questType;
             nextSubGameType = subGame;

@@ -25,7 +25,7 @@ namespace Assets.MeldeBex.MainMenu
                 if (leftImage.sprite.name.Equals("button_left_back"))
                 {
                     SwipingScenes scene = uiManager.GetActiveScene();
-                    if (scene == SwipingScenes.Lottery || scene == SwipingScenes.Default)
+                    if (scene == SwipingScenes.Lottery || scene == default(SwipingScenes))
                     {
                         GameObject canvasManager = GameObject.FindGameObjectWithTag("CanvasManager");
 

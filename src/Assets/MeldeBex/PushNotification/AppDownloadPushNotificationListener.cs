@@ -5,14 +5,11 @@ using com.jalvaria.core.dto.app.action;
 using UnityEngine.UI;
 using Assets.MeldeBex.Request;
 using com.jalvaria.core.dto.app.response;
-using Assets.MeldeBex.Raffle;
 using Assets.MeldeBex.Utils;
-using Assets.MeldeBex.Purchases;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.MainMenu.SplashScreen;
-using Assets.MeldeBex.Page;
 using Assets.MeldeBex.Application;
 
 namespace Assets.MeldeBex.PushNotification {

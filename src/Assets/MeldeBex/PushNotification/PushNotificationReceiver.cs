@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.MeldeBex.Page;
 using com.jalvaria.core.dto.app.action;
 using Assets.MeldeBex.Task;
 using Assets.MeldeBex.Services;

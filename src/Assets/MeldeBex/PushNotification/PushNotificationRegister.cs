@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.MeldeBex.Page;
 using Assets.MeldeBex.Utils;
 using Assets.MeldeBex.Application;
 

@@ -1,6 +1,5 @@
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.MainMenu;
-using Assets.MeldeBex.PageControl;
 using Assets.MeldeBex.Utils;
 using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.entities.item;

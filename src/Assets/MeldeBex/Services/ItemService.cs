@@ -1,5 +1,3 @@
-using Assets.MeldeBex.Exceptions;
-using Assets.MeldeBex.Service;
 using Assets.MeldeBex.Utils;
 using System;
 using com.jalvaria.core.entities.item.boost;

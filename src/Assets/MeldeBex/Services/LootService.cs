@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.AppEntities;
 using Assets.MeldeBex.Application;
-using Assets.MeldeBex.Exceptions;
-using Assets.MeldeBex.Service;
 using Assets.MeldeBex.Utils;
 using com.jalvaria.core.entities.game;
 using com.jalvaria.core.entities.item;

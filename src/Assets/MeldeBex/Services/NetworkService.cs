@@ -1,7 +1,5 @@
-using Assets.MeldeBex.Exceptions;
 using Assets.MeldeBex.Task;
 using com.jalvaria.core.dto.app.action;
-using Service.Exceptions;
 using System;
 using System.Collections.Generic;
 

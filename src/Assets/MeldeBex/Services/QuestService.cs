@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.MeldeBex.Model;
 using com.jalvaria.core.entities.quest;
 using UnityEngine;
 using com.jalvaria.core.entities.item;

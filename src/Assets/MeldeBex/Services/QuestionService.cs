@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.AppEntities;
 using Assets.MeldeBex.Games;
 using com.jalvaria.core.entities.game;
@@ -59,6 +60,8 @@ namespace Assets.MeldeBex.Services
                         ++i;
                     }
                 }
+                // The answer objects follow the captions: the correct one first.
+                questionAnswers = question.possibleAnswers.OrderBy(questionAnswer => !questionAnswer.correct).ToList();
 
             }
             else

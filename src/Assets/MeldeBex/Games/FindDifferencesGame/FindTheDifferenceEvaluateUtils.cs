@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using MeldeBex;
 using System.Linq;
 
 namespace Assets.MeldeBex.Games.FindDifferencesGame

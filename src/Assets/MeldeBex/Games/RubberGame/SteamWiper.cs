@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.MeldeBex.OrientationChanging;
 using Assets.AppEntities;
 using Assets.MeldeBex.QuadResizing;
 using Assets.MeldeBex.Games.Integration;

@@ -4,7 +4,6 @@ using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.dto.app.request;
 using com.jalvaria.core.dto.app.response;
 using com.jalvaria.core.exception.rest.annotation;
-using Assets.MeldeBex.GUI.UIElements.Logging;
 using Assets.MeldeBex.Services;
 using Assets.MeldeBex.Task;
 using Assets.MeldeBex.Utils;

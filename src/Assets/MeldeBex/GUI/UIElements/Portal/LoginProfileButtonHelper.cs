@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.MainMenu;
 using Assets.MeldeBex.Request;
-using Assets.MeldeBex.Scripts;
 
 using Services = Assets.MeldeBex.Services;
 

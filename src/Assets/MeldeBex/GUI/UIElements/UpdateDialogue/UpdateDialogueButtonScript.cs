@@ -9,7 +9,7 @@ namespace Assets.MeldeBex.GUI.UIElements.UpdateDialogue
     {
         public void UpdateClicked()
         {
-            Application.OpenURL("market://details?id=com.jalvaria.android2");
+            UnityEngine.Application.OpenURL("market://details?id=com.jalvaria.android2");
         }
     }
 }
