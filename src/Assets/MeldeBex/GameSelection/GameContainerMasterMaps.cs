@@ -59,9 +59,9 @@ namespace Assets.MeldeBex.GameSelection
             if (!jalvariaApplication.subGamesInQuests.ContainsKey(questType))
             {
                 questActor = new QuestActor();
+                questActor.SetQuestType(questType);
                 jalvariaApplication.subGamesInQuests.Add(questType, questActor);
                 ApplicationHandler.SaveJalvariaApplicationToHardDisk();
-                questActor.SetQuestType(questType);
             }
             else
             {

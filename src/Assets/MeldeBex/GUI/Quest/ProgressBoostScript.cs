@@ -336,11 +336,13 @@ namespace Assets.MeldeBex.GUI.Quest
 
         /// <summary>
         /// Stores the quest type first, because QuestCompleteDialogueController reads it in
-        /// OnEnable.
+        /// OnEnable, and the final treasure, which its tap shows: the finished UI disables this
+        /// marker before its animation could do so.
         /// </summary>
         public void ShowQuestFinishedScreen()
         {
             QuestService.lastCompletedQuestType = questType;
+            QuestService.SetWonTreasures(lootTreasure);
             GameObject.FindGameObjectWithTag("CanvasManager").GetComponent<CanvasManager>().changeUIPanel(FullScreenPanels.QuestCompleteDialogue);
             this.gameObject.GetComponentInParent<QuestProgressBarScript>().ShowFinishedUI();
         }

@@ -203,7 +203,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
                                 if (entry2 == null)
                                 {
                                     System.Collections.Generic.List<int> sublist2 = matches[k];
-                                    if (sublist2.Count == n && sublist2.Equals(sublist))
+                                    if (sublist2.Count == n && sublist2.SequenceEqual(sublist))
                                     {
                                         // we found a double entry
                                         correct[i] = true;

@@ -35,13 +35,13 @@ namespace Assets.MeldeBex.GUI.UIElements.WinPopup
             {
                 // The selected gender's button is disabled so that it reads as chosen. If the
                 // profile has neither gender, SaveShippingScript keeps its current value.
-                if (player.gender.Value == Sex.FEMALE)
+                if (player.gender == Sex.FEMALE)
                 {
                     saveShippingScript.SetIsMale(false);
                     femaleButton.interactable = false;
                     maleButton.interactable = true;
                 }
-                else if (player.gender.Value == Sex.MALE)
+                else if (player.gender == Sex.MALE)
                 {
                     saveShippingScript.SetIsMale(true);
                     femaleButton.interactable = true;
