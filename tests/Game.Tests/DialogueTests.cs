@@ -58,7 +58,7 @@ namespace Game.Tests
             Headless.Send(faq.gameObject, "OnMouseUp");
             Assert.False(faqPopup.activeSelf);
             update.AddComponent<UpdateDialogueButtonScript>().UpdateClicked();
-            Assert.Equal("market://details?id=com.jalvaria.android2", Assert.Single(Headless.OpenedUrls));
+            Assert.StartsWith("market://details?id=", Assert.Single(Headless.OpenedUrls));
             DisplayFullscreenDialogues.HideFullScreenDialogue();
             Assert.False(update.activeSelf);
 

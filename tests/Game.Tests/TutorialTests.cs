@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.Request;
+using Assets.MeldeBex.Services;
 using Assets.MeldeBex.TutorialManager;
 using Assets.MeldeBex.Utils;
+using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.dto.app.response;
 using com.jalvaria.core.entities.principal.player;
 using com.jalvaria.core.entities.tutorial;
@@ -179,6 +181,97 @@ namespace Game.Tests
 
             Assert.True(TutorialMaster.IsTutorialFinished(TutorialType.NavigationTutorial));
             Assert.Equal(TutorialType.CoinTutorial, TutorialMaster.getInstance().GetCurrentTutorialType());
+        }
+            // Job 20: a fresh player's tutorials as the panels run them: the navigation panel is shown and
+        // its step button pressed to its end, then the coin panel, whose actor plays the coin particles.
+        [Fact]
+        public void TutorialPanelsRunTheirStepsThroughTheActorsToTheNextTutorial()
+        {
+            Fresh();
+            CanvasManager.EnableScrollingWhenUIisTouched = false;
+            World.Tagged("FullScreenCanvases").AddComponent<SoundSystem>();
+            GameObject coinContainer = new GameObject("CoinTutorialContainer");
+            GameObject sparkle = new GameObject("Sparkle");
+            sparkle.SetActive(false);
+            sparkle.transform.SetParent(coinContainer.transform, false);
+            ParticleSystem particles = sparkle.AddComponent<ParticleSystem>();
+            JumpToNextStepScript stepButton = new GameObject("NextStepButton").AddComponent<JumpToNextStepScript>();
+
+            GameObject[] navigationSteps = ShowPanel(TutorialType.NavigationTutorial, 2);
+            Assert.True(navigationSteps[0].activeSelf);
+            stepButton.JumpToNextStep();
+            Assert.True(navigationSteps[1].activeSelf && !navigationSteps[0].activeSelf);
+            Assert.True(CanvasManager.EnableScrollingWhenUIisTouched);
+            stepButton.JumpToNextStep();
+            Headless.Frame();
+            Assert.Null(GameObject.FindGameObjectWithTag("Tutorial"));
+            Assert.True(TutorialMaster.IsTutorialFinished(TutorialType.NavigationTutorial));
+            Assert.Equal(TutorialType.CoinTutorial, TutorialMaster.getInstance().GetCurrentTutorialType());
+
+            CanvasManager.EnableScrollingWhenUIisTouched = false;
+            GameObject[] coinSteps = ShowPanel(TutorialType.CoinTutorial, 3);
+            stepButton.JumpToNextStep();
+            Assert.False(particles.isPlaying);
+            Headless.Frame();
+            Assert.True(particles.isPlaying);
+            Assert.True(coinSteps[1].activeSelf);
+            stepButton.JumpToNextStep();
+            stepButton.JumpToNextStep();
+            Headless.Frame();
+            Assert.Null(GameObject.FindGameObjectWithTag("Tutorial"));
+            Assert.True(CanvasManager.EnableScrollingWhenUIisTouched);
+            Assert.Equal(TutorialType.Quest1Tutorial, TutorialMaster.getInstance().GetCurrentTutorialType());
+
+            // The progress was saved with the application state.
+            ApplicationHandler.ResetJalvariaApplication();
+            ApplicationHandler.LoadJalvariaApplicationFromHardDisk();
+            PlayerTutorial progress = ApplicationHandler.GetJalvariaApplication().playerTutorial;
+            Assert.True(progress.navigationTutorial.finishedOn.HasValue);
+            Assert.True(progress.coinTutorial.startedOn.HasValue && progress.coinTutorial.finishedOn.HasValue);
+            Assert.Equal(3, progress.coinTutorial.lastStep);
+            Assert.Equal(TutorialType.Quest1Tutorial, TutorialMaster.getInstance().GetCurrentTutorialType());
+            Assert.Empty(Headless.Errors);
+        }
+
+        // Job 20, the gender question: the answer waits on disk as a TutorialGenderAction to be sent.
+        [Fact]
+        public void GenderQuestionQueuesTheAnswer()
+        {
+            Fresh();
+            PersistencyService.nonStrictActionsSending = false;
+            ApplicationHandler.GetJalvariaApplication().sessionId = "session-1";
+
+            new GameObject("GenderQuestion").AddComponent<UpdateGenderTutorial>().SetGenderToFemale();
+
+            TutorialGenderAction action = Assert.IsType<TutorialGenderAction>(
+                Assert.Single(PersistencyService.LoadAllAbstractAppActionsFromHardDisk().abstractAppActions));
+            Assert.Equal(Sex.FEMALE, action.gender);
+            Assert.Equal("session-1", action.sessionId);
+        }
+
+        /// <summary>A tutorial overlay as its scene holds it: a root with the "Tutorial"-tagged panel and
+        /// one child a step, shown; returns the step objects.</summary>
+        private static GameObject[] ShowPanel(TutorialType type, int length)
+        {
+            GameObject root = new GameObject(type + "Root");
+            GameObject panel = new GameObject(type + "Panel");
+            panel.SetActive(false);
+            panel.tag = "Tutorial";
+            panel.transform.SetParent(root.transform, false);
+            GameObject[] steps = new GameObject[length];
+            TutorialPanelController controller = panel.AddComponent<TutorialPanelController>();
+            controller.tutorialType = type;
+            controller.stepPanelsToActivate = new TutorialPanelController.Panel[length];
+            controller.stepPanelsToBringToFront = new TutorialPanelController.Panel[0];
+            for (int i = 0; i < length; i++)
+            {
+                steps[i] = new GameObject("Step" + i);
+                steps[i].transform.SetParent(panel.transform, false);
+                controller.stepPanelsToActivate[i].panelsOfThisStep = new[] { steps[i] };
+            }
+            panel.SetActive(true);
+            Headless.Frame();
+            return steps;
         }
     }
 }
