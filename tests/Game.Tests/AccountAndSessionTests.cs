@@ -37,8 +37,6 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", server.BaseAddress);
             World.Fresh();
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
-            PersistencyService.nonStrictActionsSending = false;
             SoundPreferences.UnmuteSoundGlobally();
             MusicService.startMusic();
             FB.StandInAccount = null;

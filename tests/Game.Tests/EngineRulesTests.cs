@@ -52,7 +52,6 @@ namespace Game.Tests
         public void ARequestRunsOnTheImmortalObjectAndOutlivesThePopupThatSentIt()
         {
             World.Fresh();
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
             GameServer server = new GameServer(0).Start();
             string address = Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS");
             try
@@ -94,7 +93,6 @@ namespace Game.Tests
         public void AButtonsPrivateBaseClassMouseUpOpensItsPopupOnlyWhenAllowedAndHit()
         {
             World.Fresh();
-            CanvasManager.isCurrentPanelFullscreen = false;
             World.Tagged("MainCamera").AddComponent<Camera>();
             ScrollingManager scroller = Scroller();
             GameObject retry = Panel("RetryDialogue", FullScreenPanels.RetryDialogue);

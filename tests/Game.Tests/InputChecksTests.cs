@@ -25,7 +25,6 @@ namespace Game.Tests
         public void LoginRefusesAMalformedEmailAndAShortPassword()
         {
             World.Fresh();
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
             World.Tagged("CanvasManager").AddComponent<SoundSystem>();
             LoginScript login = new GameObject("LoginPopup").AddComponent<LoginScript>();
             login.emailField = Field<InputField>("Email");
@@ -51,7 +50,6 @@ namespace Game.Tests
         public void RegistrationRefusesAnEmptyEmailAShortPasswordAndAShortUserName()
         {
             World.Fresh();
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
             RegistrationScript registration = new GameObject("RegistrationPopup").AddComponent<RegistrationScript>();
             InputField email = Field<InputField>("Email");
             InputField password = Field<InputField>("Password");

@@ -25,14 +25,6 @@ namespace Game.Tests
         public static JalvariaApplication Player(int coins, params Item[] items)
         {
             World.Fresh();
-            // The menu's statics as a freshly started app has them.
-            CanvasManager.isCurrentPanelFullscreen = false;
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
-            GameContainerActor.allowedToUseButtons = true;
-            ExitShopButton.returnBackToGameSelection = false;
-            BuyableItemScript.preselectedItem = null;
-            PromotedItemScript.promotedItem = null;
-            PersistencyService.nonStrictActionsSending = false;
             ApplicationHandler.HandleStartResponse(new StartResponse
             {
                 appSession = new AppSession { sessionId = "session-1" },

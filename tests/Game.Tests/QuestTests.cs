@@ -176,7 +176,6 @@ namespace Game.Tests
         public static GameServer StartServer()
         {
             World.Fresh();
-            PersistencyService.nonStrictActionsSending = false;
             GameServer server = new GameServer(0).Start();
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", server.BaseAddress);
             return server;
@@ -219,7 +218,6 @@ namespace Game.Tests
 
         public static DialogueCanvas Build(params FullScreenPanels[] names)
         {
-            DisplayFullscreenDialogues.activeFullscreenDialogue = FullScreenPanels.Unknown;
             DialogueCanvas canvas = new DialogueCanvas();
             foreach (FullScreenPanels name in names)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.Request;
 using Assets.MeldeBex.Services;
@@ -19,12 +18,8 @@ namespace Game.Tests
         // always-present object that the actors run their coroutines on.
         private static void Fresh()
         {
-            Headless.Reset();
-            Headless.PersistentDataPath = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
-            ApplicationHandler.ResetJalvariaApplication();
-            GameObject immortal = new GameObject("ImmortalMonobehaviour");
-            immortal.tag = "ImmortalMonobehaviour";
-            immortal.AddComponent<ImmortalMonoBehaviour>();
+            World.Fresh();
+            World.Tagged("ImmortalMonobehaviour").AddComponent<ImmortalMonoBehaviour>();
         }
 
         [Fact]
@@ -238,7 +233,6 @@ namespace Game.Tests
         public void GenderQuestionQueuesTheAnswer()
         {
             Fresh();
-            PersistencyService.nonStrictActionsSending = false;
             ApplicationHandler.GetJalvariaApplication().sessionId = "session-1";
 
             new GameObject("GenderQuestion").AddComponent<UpdateGenderTutorial>().SetGenderToFemale();
