@@ -36,27 +36,8 @@ namespace Game.Tests
             ScrollingManager scrolling = menu.AddComponent<ScrollingManager>();
             scrolling.swipingSceneManagers[SwipingScenes.Forest] = new SwipingSceneManager(SwipingScenes.Forest, scrolling, 18);
 
-            // The forest map: a parent, the master and its three tiles, each with its play button.
-            GameObject map = new GameObject("QuestMap");
-            map.SetActive(false);
-            map.transform.SetParent(new GameObject("Forest").transform, false);
-            GameContainerMasterMaps master = map.AddComponent<GameContainerMasterMaps>();
-            master.swipingScene = SwipingScenes.Forest;
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject tileObject = MenuWorld.Child(map, "GameContainer" + i);
-                GameContainerActorMaps tile = tileObject.AddComponent<GameContainerActorMaps>();
-                tile.changeScenesScript = tileObject.AddComponent<ChangeScenesScript>();
-                tile.gameTypeIndicatorSpriteRenderer = MenuWorld.Child(tileObject, "GameType").AddComponent<SpriteRenderer>();
-                tile.boostIndicatorSpriteRenderer = MenuWorld.Child(tileObject, "BoostIndicator").AddComponent<SpriteRenderer>();
-                tile.boostOrShopButtonSpriteRenderer = MenuWorld.Child(tileObject, "BoostButton").AddComponent<SpriteRenderer>();
-                tile.boostShopTextMesh = MenuWorld.Child(tileObject, "BoostText").AddComponent<TextMesh>();
-                tile.playButton = MenuWorld.Child(tileObject, "PlayButton");
-                tile.playButton.AddComponent<BoxCollider2D>();
-                tile.playButton.AddComponent<PlayButton>();
-                master.gameContainerActors[i] = tile;
-            }
-            map.SetActive(true);
+            // The forest map with its three tiles, each with its play button.
+            GameContainerMasterMaps master = MenuWorld.QuestMap(SwipingScenes.Forest);
 
             QuestActor questActor = app.subGamesInQuests[QuestType.ForestQuest];
             int shown = Array.FindIndex(questActor.GetIsGameContainerActorActive(), active => active);

@@ -77,23 +77,7 @@ namespace Game.Tests
             MenuWorld.Player(0);
             ScrollingManager scrolling = MenuWorld.ScrollingLock(MenuWorld.Canvas());
             scrolling.swipingSceneManagers[SwipingScenes.FunPark] = new SwipingSceneManager(SwipingScenes.FunPark, scrolling, 18);
-            GameObject map = new GameObject("QuestMap");
-            map.SetActive(false);
-            map.transform.SetParent(new GameObject("FunPark").transform, false);
-            GameContainerMasterMaps master = map.AddComponent<GameContainerMasterMaps>();
-            master.swipingScene = SwipingScenes.FunPark;
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject tile = MenuWorld.Child(map, "GameContainer" + i);
-                GameContainerActorMaps actor = tile.AddComponent<GameContainerActorMaps>();
-                actor.changeScenesScript = tile.AddComponent<ChangeScenesScript>();
-                actor.gameTypeIndicatorSpriteRenderer = tile.AddComponent<SpriteRenderer>();
-                actor.boostIndicatorSpriteRenderer = MenuWorld.Child(tile, "Boost").AddComponent<SpriteRenderer>();
-                actor.boostOrShopButtonSpriteRenderer = MenuWorld.Child(tile, "BoostButton").AddComponent<SpriteRenderer>();
-                actor.boostShopTextMesh = tile.AddComponent<TextMesh>();
-                master.gameContainerActors[i] = actor;
-            }
-            map.SetActive(true);
+            MenuWorld.QuestMap(SwipingScenes.FunPark);
 
             ApplicationHandler.ResetJalvariaApplication();
             ApplicationHandler.LoadJalvariaApplicationFromHardDisk();

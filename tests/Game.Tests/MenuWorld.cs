@@ -92,6 +92,33 @@ namespace Game.Tests
             return panel;
         }
 
+        /// <summary>A quest map of the scene: a parent named after it, the master and its three tiles, each with
+        /// its indicators, boost button and play button; shown once wired, as the scene would show it.</summary>
+        public static GameContainerMasterMaps QuestMap(SwipingScenes scene)
+        {
+            GameObject map = new GameObject("QuestMap");
+            map.SetActive(false);
+            map.transform.SetParent(new GameObject(scene.ToString()).transform, false);
+            GameContainerMasterMaps master = map.AddComponent<GameContainerMasterMaps>();
+            master.swipingScene = scene;
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject tileObject = Child(map, "GameContainer" + i);
+                GameContainerActorMaps tile = tileObject.AddComponent<GameContainerActorMaps>();
+                tile.changeScenesScript = tileObject.AddComponent<ChangeScenesScript>();
+                tile.gameTypeIndicatorSpriteRenderer = Child(tileObject, "GameType").AddComponent<SpriteRenderer>();
+                tile.boostIndicatorSpriteRenderer = Child(tileObject, "BoostIndicator").AddComponent<SpriteRenderer>();
+                tile.boostOrShopButtonSpriteRenderer = Child(tileObject, "BoostButton").AddComponent<SpriteRenderer>();
+                tile.boostShopTextMesh = Child(tileObject, "BoostText").AddComponent<TextMesh>();
+                tile.playButton = Child(tileObject, "PlayButton");
+                tile.playButton.AddComponent<BoxCollider2D>();
+                tile.playButton.AddComponent<PlayButton>();
+                master.gameContainerActors[i] = tile;
+            }
+            map.SetActive(true);
+            return master;
+        }
+
         public static GameObject Child(GameObject parent, string name)
         {
             GameObject child = new GameObject(name);
