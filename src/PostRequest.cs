@@ -141,6 +141,7 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
 
         if (www.error == null)
         {
+            invalidSessionCounter = 0;
             logger.Debug("WWW Ok!: " + www.text);
 
             //! \brief Resend non-strict-actions if the player is offline
@@ -305,8 +306,6 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
                 else
                 {
                     PersistencyService.ClearAllLocalData();
-                    // The counter is reset only on this path. After a successful recovery it stays
-                    // at 1, so any later 401 for this result type quits the app.
                     invalidSessionCounter = 0;
                     UnityEngine.Application.Quit();
                 }

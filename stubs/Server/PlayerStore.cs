@@ -84,10 +84,14 @@ namespace Server
             return p;
         }
 
+        /// <summary>Set by a test: every session opened from then on has expired before its first request.</summary>
+        public bool sessionsExpireAtOnce;
+
         public string OpenSession(PlayerData p)
         {
             string sessionId = NewId();
             sessions[sessionId] = p;
+            if (sessionsExpireAtOnce) endedSessions.Add(sessionId);
             return sessionId;
         }
 

@@ -154,6 +154,25 @@ namespace Game.Tests
             Assert.NotEqual(expired, App.sessionId);
             Assert.Equal("push-1", player.device.pushId);
             Assert.Same(player, server.Store.Active(App.sessionId));
+
+            // A later expired session on the same request is renewed again; the save stays.
+            string renewed = App.sessionId;
+            lock (server.Store) server.Store.EndSession(renewed);
+            immortal.GetComponent<PushNotificationReceiver>().Initialize("push-2");
+            Assert.True(Headless.RunUntil(() => App.pushNotificationRegistrationId == "push-2"));
+            Assert.NotEqual(renewed, App.sessionId);
+            Assert.False(Headless.QuitCalled);
+            Assert.True(FileUtils.CheckForExistingFile(ApplicationHandler.JALVARIA_APPLICATION_SAVELOCATION, null));
+
+            // Two invalid sessions in a row on one request clear the saved data and quit.
+            lock (server.Store)
+            {
+                server.Store.EndSession(App.sessionId);
+                server.Store.sessionsExpireAtOnce = true;
+            }
+            immortal.GetComponent<PushNotificationReceiver>().Initialize("push-3");
+            Assert.True(Headless.RunUntil(() => Headless.QuitCalled));
+            Assert.False(FileUtils.CheckForExistingFile(ApplicationHandler.JALVARIA_APPLICATION_SAVELOCATION, null));
             Assert.Empty(Headless.Errors);
         }
 

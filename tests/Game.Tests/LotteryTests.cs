@@ -93,6 +93,11 @@ namespace Game.Tests
                 Assert.Equal(lotteryDate, spent.lotteryDate);
                 Assert.True(tickets[0] == null);
 
+                // A ticket still shown after a start reply marked the last one used spends nothing.
+                app.lootedTickets[0].used = true;
+                Drag(tickets[1], At(Screen.width / 2f, Screen.height / 2f));
+                Assert.Equal("bought-1", MenuWorld.QueuedActions().OfType<SpendTicketAction>().Single().ticketAuid);
+
                 // The prizes: one tile per prize from the "PrizeItems" scene, its preview loaded; a tap shows it.
                 GameObject panel = new GameObject("PrizePanel");
                 GameObject prizes = new GameObject("Prizes");

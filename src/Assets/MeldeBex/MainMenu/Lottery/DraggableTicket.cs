@@ -140,11 +140,10 @@ namespace Assets.MeldeBex.MainMenu.Lottery
                     }
                 }
             }
-            // The code only logs here and does not return. With no unused ticket left, the next
-            // line then runs with ticket still null.
             if (ticket == null)
             {
                 Debug.Log("ERROR: Trying to spend ticket that is already used");
+                return;
             }
 
             ticket.used = true;
