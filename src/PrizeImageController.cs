@@ -159,7 +159,7 @@ public class PrizeImageController : MonoBehaviour
                     
                 }
             }
-            if (counter != amountOfPrizeItemsScenes)
+            if (counter < amountOfPrizeItemsScenes)
             {
                 GameObject.FindGameObjectWithTag("ImmortalMonobehaviour").GetComponent<ImmortalMonoBehaviour>().GetMonoBehaviour().StartCoroutine(LoadPrizeItems());
                 return;

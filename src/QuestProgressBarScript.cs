@@ -98,9 +98,8 @@ public class QuestProgressBarScript : MonoBehaviour {
 
     public void AddProgress(float progress)
     {
-        // The tween may go past 1, but values above 1 are ignored, so the bar and the text stop at
-        // full.
-        LeanTween.value(this.gameObject, this.progressBar.fillAmount, this.progressBar.fillAmount + progress, animationTime).setOnUpdate((float val) =>
+        // The tween ends at 1 at most, so the bar and the text stop at full.
+        LeanTween.value(this.gameObject, this.progressBar.fillAmount, Mathf.Min(this.progressBar.fillAmount + progress, 1f), animationTime).setOnUpdate((float val) =>
         {
             if (val <= 1f)
             {

@@ -141,7 +141,9 @@ public class SwipingSceneManager
 		if (backgroundScene != null) {
 			blurredScene.SetActive (false);
 			backgroundScene.SetActive (true);
-			uiScene.SetActive (uiActive);
+			if (uiScene != null) {
+				uiScene.SetActive (uiActive);
+			}
 			
 		} else {
 			// Guard against a second load if LoadScene is called twice before the first one
@@ -225,6 +227,7 @@ public class SwipingSceneManager
 	public void SetXPosition(float newX) {
 		if (backgroundScene != null) {
 			backgroundScene.transform.position = new Vector3 (newX, backgroundScene.transform.position.y);
+			blurredScene.transform.position = new Vector3 (newX, blurredScene.transform.position.y);
 		} else {
 			blurredScene.transform.position = new Vector3 (newX, blurredScene.transform.position.y);
 		}
@@ -288,7 +291,7 @@ public class SwipingSceneManager
 			return;
 		}
 		soundActive = true;
-		if (backgroundScene != null) {
+		if (backgroundScene != null && backgroundScene.GetComponent<SoundSystem> () != null) {
 			backgroundScene.GetComponent<SoundSystem> ().soundMuted = false;
 		}
 	}
@@ -298,7 +301,7 @@ public class SwipingSceneManager
 			return;
 		}
 		soundActive = false;
-		if (backgroundScene != null) {
+		if (backgroundScene != null && backgroundScene.GetComponent<SoundSystem> () != null) {
 			backgroundScene.GetComponent<SoundSystem> ().soundMuted = true;
 		}
 	}

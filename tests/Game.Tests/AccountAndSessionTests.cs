@@ -391,6 +391,16 @@ namespace Game.Tests
             Assert.True(player.settings.notifications);
             Assert.False(source.isPlaying);
             Assert.True(SoundPreferences.soundGlobalMute);
+
+            // With no settings stored, Save sends the switches as they stand and stores them.
+            App.appSettings = null;
+            page.SetActive(false);
+            page.SetActive(true);
+            script.notificationsButton.GetComponent<SwitchButtonController>().Clicked();
+            script.SaveButtonPressed();
+            Assert.True(Headless.RunUntil(() => App.appSettings != null));
+            Assert.False(player.settings.notifications);
+            Assert.False(App.appSettings.notifications);
             Assert.Empty(Headless.Errors);
             SoundPreferences.UnmuteSoundGlobally();
         }

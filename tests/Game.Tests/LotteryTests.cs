@@ -140,6 +140,13 @@ namespace Game.Tests
                 Assert.Equal("2x Acme Voucher Phone", prizeController.prizeHeaderPortrait.text);
                 Assert.Equal("Ships in a week", prizeController.prizeDescriptionLandscape.text);
                 Assert.True(Headless.RunUntil(() => prizeController.prizeImagePortrait.overrideSprite != null));
+
+                // With no prizes the tiles' scene is loaded once and no more.
+                app.prizeResponse = new PrizeResponse { appPrizes = new List<AppPrize>() };
+                int loads = Headless.LoadedScenes.Count;
+                new GameObject("NoPrizes").AddComponent<PrizeImageController>().panel = panel;
+                Headless.RunFrames(5);
+                Assert.Equal(loads + 1, Headless.LoadedScenes.Count);
                 MenuWorld.NoErrors();
             }
             finally

@@ -115,5 +115,22 @@ namespace Game.Tests
             Assert.True(Headless.QuitCalled);
             MenuWorld.NoErrors();
         }
+
+        [Fact]
+        public void ABackgroundWithoutSoundOrUILayerIsSwitchedOnAndShownAgain()
+        {
+            MenuWorld.Player(0);
+            ScrollingManager scrolling = MenuWorld.ScrollingLock(MenuWorld.Canvas());
+            SwipingSceneManager scene = new SwipingSceneManager(SwipingScenes.FunPark, scrolling, 18);
+            scene.blurredScene = new GameObject("FunParkBlurred");
+            scene.backgroundScene = new GameObject("FunParkBackground");
+            scene.backgroundScene.SetActive(false);
+            scene.ActivateSound();
+            scene.DeactivateSound();
+            scene.LoadScene();
+            Assert.True(scene.backgroundScene.activeSelf);
+            Assert.False(scene.blurredScene.activeSelf);
+            MenuWorld.NoErrors();
+        }
     }
 }

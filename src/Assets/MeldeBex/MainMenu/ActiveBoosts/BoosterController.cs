@@ -54,8 +54,9 @@ namespace Assets.MeldeBex.MainMenu.ActiveBoosts
                         {
                             boostButton = boostImages[i].AddComponent<Button>();
                         }
-                        // Listeners are added on every update without removal, so the description
-                        // is shown once for each earlier call.
+                        // The listener of an earlier update is removed, so the description is
+                        // shown once.
+                        boostButton.onClick.RemoveAllListeners();
                         boostButton.onClick.AddListener(() =>
                         {
                             boostScript.ShowBoostDescription();

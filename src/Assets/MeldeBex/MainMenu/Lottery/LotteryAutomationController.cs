@@ -53,16 +53,13 @@ namespace Assets.MeldeBex.MainMenu.Lottery
         }
 
         #endregion
-        /// <summary>
-        /// This destroys the objects but never empties the list, so the list keeps references to
-        /// destroyed entries.
-        /// </summary>
         private void ClearTickets()
         {
             foreach (GameObject t in ticketImages)
             {
                 Destroy(t);
             }
+            ticketImages.Clear();
         }
 
         private void SwithPanel(bool manual)

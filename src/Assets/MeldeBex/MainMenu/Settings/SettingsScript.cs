@@ -36,7 +36,7 @@ namespace Assets.MeldeBex.MainMenu.Settings
 			JalvariaApplication jalvariaApplication = ApplicationHandler.GetJalvariaApplication();
 			appSettings = jalvariaApplication.appSettings;
 			// With no stored settings the switches keep their defaults, and SaveButtonPressed
-			// would then fail on the null appSettings.
+			// then sends them as they stand.
 			if (appSettings != null)
 			{
 				soundButton.GetComponent<SwitchButtonController>().SetActive(appSettings.sounds);
@@ -71,7 +71,7 @@ namespace Assets.MeldeBex.MainMenu.Settings
 			GameObject cm = GameObject.FindGameObjectWithTag("CanvasManager");
 			cm.GetComponent<SoundSystem>().PlaySoundEffect("button");
 			// The tutorial switch is left out on purpose, since it never goes to the server.
-			if (soundButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.sounds &&
+			if (appSettings != null && soundButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.sounds &&
 				musicButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.music &&
 				notificationsButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.notifications &&
 				newsletterButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.newsletters)
@@ -105,12 +105,16 @@ namespace Assets.MeldeBex.MainMenu.Settings
 						{
 							DisplayFullscreenDialogues.HideFullScreenDialogue();
 							CanvasManager.ReturnToStandardUI();
-							// The switches are read again when the response arrives, so toggles
-							// made while waiting are stored too.
-							jalvariaApplication.appSettings.sounds = soundButton.GetComponent<SwitchButtonController>().IsButtonActive();
-							jalvariaApplication.appSettings.music = musicButton.GetComponent<SwitchButtonController>().IsButtonActive();
-							jalvariaApplication.appSettings.notifications = notificationsButton.GetComponent<SwitchButtonController>().IsButtonActive();
-							jalvariaApplication.appSettings.newsletters = newsletterButton.GetComponent<SwitchButtonController>().IsButtonActive();
+							// The settings as sent are stored, so toggles made while waiting
+							// differ from them and go with the next Save.
+							if (jalvariaApplication.appSettings == null)
+							{
+								jalvariaApplication.appSettings = new AppSettings();
+							}
+							jalvariaApplication.appSettings.sounds = action.appSettings.sounds;
+							jalvariaApplication.appSettings.music = action.appSettings.music;
+							jalvariaApplication.appSettings.notifications = action.appSettings.notifications;
+							jalvariaApplication.appSettings.newsletters = action.appSettings.newsletters;
 							// Persisted locally so the confirmed settings survive a restart.
 							ApplicationHandler.SaveJalvariaApplicationToHardDisk();
 						}

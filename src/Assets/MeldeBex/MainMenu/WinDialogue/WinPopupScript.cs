@@ -86,9 +86,9 @@ namespace Assets.MeldeBex.MainMenu.WinDialogue
             {
                 prizeImages[textureIndex] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
 
-                // The first sprite is shown as soon as it exists rather than after every prize has
-                // loaded.
-                if (textureIndex == 0)
+                // The shown prize's sprite is shown as soon as it exists rather than after every
+                // prize has loaded.
+                if (textureIndex == index)
                 {
                     SelectPrizeWithIndex();
                 }
