@@ -186,7 +186,9 @@ namespace UnityEngine
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
+        // The last effect played, for tests to tell which one a game chose.
+        public AudioClip lastOneShot { get; private set; }
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 

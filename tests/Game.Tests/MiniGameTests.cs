@@ -333,7 +333,8 @@ namespace Game.Tests
             GameObject marker = Resources.Load<GameObject>("Marker");
             marker.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("marker");
             marker.AddComponent<BoxCollider2D>().size = new Vector2(0.04f, 0.04f);
-            Go("MarkersContainer", scene).AddComponent<FD.MarkersController>().markerPrefab = marker;
+            GameObject markersContainer = Go("MarkersContainer", scene);
+            markersContainer.AddComponent<FD.MarkersController>().markerPrefab = marker;
             FD.GameLogic logic = Go("GameLogicContainer", scene).AddComponent<FD.GameLogic>();
             GameTimer timer = TimerContainer(scene);
             FD.Countdown countdown = timer.gameObject.AddComponent<FD.Countdown>();
@@ -361,6 +362,12 @@ namespace Game.Tests
                 Headless.Frame();
             }
             Assert.True(fertigButton.spriteRenderer.enabled);
+            // A marker put at a point by code shows its twin where a drag to that point does, on the lower picture.
+            FD.MarkerActor[] markers = markersContainer.GetComponents<FD.MarkerActor>();
+            Vector3 twin = markers[4].twinMarker.transform.position;
+            markers[4].SetPosition(markers[4].originalMarker.transform.position);
+            Assert.Equal(twin.y, markers[4].twinMarker.transform.position.y, 3);
+            UnityEngine.Object.DontDestroyOnLoad(scene);
             Headless.Send(fertig, "OnMouseUp");
 
             AssertDebriefLoaded();
@@ -371,6 +378,11 @@ namespace Game.Tests
             Assert.Equal(0.5f, answered[1].x, 3);
             Assert.Equal(0.43f, answered[1].y, 3);
             Assert.True(result.successful);
+            // One marker taken away (the scene was kept past the debrief for it) takes its own two marks only.
+            markers[0].Dispose();
+            Headless.Frame();
+            Assert.True(markersContainer != null);
+            Assert.Equal(8, markersContainer.GetComponentsInChildren<SpriteRenderer>(true).Length);
         }
 
         [Fact]
@@ -424,8 +436,11 @@ namespace Game.Tests
             Assert.True(result.successful);
         }
 
-        [Fact]
-        public void SlingShotStripsFlickedIntoTheLitSlotsCountTriesAndPoints()
+        // The logic's and schedule's tweak values are optional; without them the round starts at once, untimed.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SlingShotStripsFlickedIntoTheLitSlotsCountTriesAndPoints(bool tweakValuesOnLogicAndSchedule)
         {
             GameResult result = Play(E.GameType.SlingShotGame, new E.SlingShotGame { id = "game-1" });
             GameObject scene = Scene();
@@ -445,11 +460,11 @@ namespace Game.Tests
             creator.boostLineActor = Go("BoostLine", scene).AddComponent<Sling.BoostLineActor>();
             GameObject logicContainer = Go("GameLogicContainer", scene);
             Sling.GameLogicTT logic = logicContainer.AddComponent<Sling.GameLogicTT>();
-            logic.tweakValuesHereSlingShotGame = tweak;
+            logic.tweakValuesHereSlingShotGame = tweakValuesOnLogicAndSchedule ? tweak : null;
             logic.blockCreator = creator;
             Sling.GameScheduleTT schedule = logicContainer.AddComponent<Sling.GameScheduleTT>();
             schedule.gameLogic = logic;
-            schedule.tweakValuesHereSlingShotGame = tweak;
+            schedule.tweakValuesHereSlingShotGame = tweakValuesOnLogicAndSchedule ? tweak : null;
             schedule.blockContainer = creator.blockContainer.gameObject;
             CounterTextController counter = Counter(scene, schedule);
             schedule.counterText = counter.gameObject;
@@ -458,11 +473,15 @@ namespace Game.Tests
             creator.gameLogic = logic;
 
             Open(scene);
-            CountDown(counter);
+            if (tweakValuesOnLogicAndSchedule)
+            {
+                CountDown(counter);
+            }
             Sling.BlockActorTT[] strips = creator.blockContainer.GetComponentsInChildren<Sling.BlockActorTT>();
             Assert.True(Headless.RunUntil(() => strips.All(s => !s.GetMovingToTargetPosition())));
 
-            // The player flicks the strip of the lit top slot; the first time a wrong strip.
+            // The player flicks the strip of the lit top slot; the first time a wrong strip, the second time
+            // grabbing it below its middle.
             List<int> seenOrder = new List<int>();
             for (int step = 0; step < 5; step++)
             {
@@ -473,8 +492,9 @@ namespace Game.Tests
                 {
                     Flick(strips.First(s => s.GetCorrectIndex() != lit));
                 }
-                Flick(strips.Single(s => s.GetCorrectIndex() == lit));
+                Flick(strips.Single(s => s.GetCorrectIndex() == lit), step == 1 ? 1f : 0f);
             }
+            Assert.Equal("right_vs2", GameObject.Find("SoundHolder").GetComponent<AudioSource>().lastOneShot.name);
 
             AssertDebriefLoaded();
             // 5 strips of 20 points, 10 off for the miss.
@@ -485,11 +505,11 @@ namespace Game.Tests
             Assert.True(result.successful);
         }
 
-        // A drag upwards from the strip's middle by more than half its height is a throw.
-        private static void Flick(Sling.BlockActorTT strip)
+        // A drag upwards by more than half the strip's height is a throw, wherever the strip was grabbed.
+        private static void Flick(Sling.BlockActorTT strip, float grabBelowMiddle = 0f)
         {
-            Vector3 from = strip.transform.position;
-            Drag(strip.gameObject, from, from + new Vector3(0, 2f, 0));
+            Vector3 from = strip.transform.position - new Vector3(0, grabBelowMiddle, 0);
+            Drag(strip.gameObject, from, from + new Vector3(0, 1.2f, 0));
             Headless.RunUntil(() => !strip.GetMovingToTargetPosition());
         }
 
@@ -536,6 +556,26 @@ namespace Game.Tests
             // All the glass wiped: 80 base points, times 1.2 for the right answer.
             Assert.Equal(96, result.score);
             AssertCorrectAnswer(result);
+        }
+
+        // The rubber game's timer sits in a side strip: on the right as drawn, on the left (LandscapeRight) upside down.
+        [Fact]
+        public void RubberGameTimerOnTheLeftSideIsMirroredUpsideDown()
+        {
+            World.Fresh();
+            Screen.width = 1280;
+            Screen.height = 720;
+            Screen.orientation = ScreenOrientation.LandscapeRight;
+            GameObject scene = Scene();
+            GameTimer timer = TimerContainer(scene);
+            timer.GetComponentsInChildren<SpriteRenderer>(true)[0].sprite = Resources.Load<Sprite>("timer");
+            Go("TimerPlacer", scene).AddComponent<CameraControllerToFitTimerRubberGame>().timerTransform = timer.transform;
+
+            Open(scene);
+            Assert.True(timer.transform.localScale.x > 0 && timer.transform.localScale.y < 0);
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
+            Headless.Frame();
+            Assert.True(timer.transform.localScale.x > 0 && timer.transform.localScale.y > 0);
         }
 
         [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Assets.MeldeBex.Games.FindDifferencesGame
 {
     /// <summary>
-    /// A mark placed by the player, with a twin shown at the same point.
+    /// A mark placed by the player, with a twin shown at the same point of the lower image.
     /// </summary>
     public class MarkerActor : MonoBehaviour
     {
@@ -29,7 +29,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
         {
             // Destroys the twin too, because it is a separate object.
             Destroy(twinMarker);
-            Destroy(gameObject);
+            Destroy(originalMarker);
         }
 
         internal void SetPosition(Vector2 mousePositionInWorldCoordinates)
@@ -37,7 +37,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
             originalMarker.transform.position = mousePositionInWorldCoordinates;
             // The twin is hidden until the first placement.
             twinMarker.SetActive(true);
-            twinMarker.transform.position = new Vector2(mousePositionInWorldCoordinates.x, mousePositionInWorldCoordinates.y);
+            twinMarker.transform.position = new Vector2(mousePositionInWorldCoordinates.x, mousePositionInWorldCoordinates.y - CoordinatesOfElements.GetDifferenceInYBetweenImages(tweakValuesHereFindDifferencesGame.normalTexture));
         }
 
         public Vector2 GetPositionOfMarkerInsideImageWithUnitsZeroToOne()

@@ -40,12 +40,12 @@ namespace Assets.MeldeBex.Games.Integration
 
 		public void SetIntegrationlStartListenerInterface(AbstractIntegrationStartListener abstractIntegrationStartListener)
 		{
+			this.abstractIntegrationStartListener = abstractIntegrationStartListener;
 			// A listener that registers after the start frame has passed is started at once.
 			if (startIntegrationNextTime)
 			{
-				abstractIntegrationStartListener.StartIntegration();
+				StartIntegration();
 			}
-			this.abstractIntegrationStartListener = abstractIntegrationStartListener;
 		}
 	}
 }

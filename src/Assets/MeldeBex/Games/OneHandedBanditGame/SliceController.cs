@@ -72,7 +72,8 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
             texture = tweakValuesHereScript.GetTexture();
             timeFromStartOfGame = 0f;
             numberOfTotalRolls = initialNumberOfTotalRolls;
-            // A first pick that Update replaces with the last reel to start automatically.
+            // A first pick that Update replaces with the last reel to start automatically; no reel
+            // spins on the boost curve before that.
             indexOfChosenRollForBoost = MathUtils.RandomInt(1, numberOfTotalRolls - 2);
             coordinatesOfWheels = new float[numberOfTotalRolls];
             isWheelRotating = new bool[numberOfTotalRolls];
@@ -193,7 +194,7 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
                 if (isWheelRotating[i])
                 {
                     AnimationCurve speedCurve;
-                    if ((indexOfChosenRollForBoost == i) && tweakValuesHereScript.IsBoostActive)
+                    if ((indexOfChosenRollForBoost == i) && tweakValuesHereScript.IsBoostActive && indexesOfWheelsNotRotatedYet.Count == 0)
                     {
                         speedCurve = tweakValuesHereScript.boostSpeedCurve;
                     }

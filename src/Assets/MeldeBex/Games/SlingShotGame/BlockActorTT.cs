@@ -62,9 +62,8 @@ namespace Assets.MeldeBex.Games.SlingShotGame
 		}
 
 		internal void ActMouseUp (Vector3 touchWorldPosition) {
-			// Adds the grab offset back, so the drop is judged from where the pointer landed, not
-			// from the strip's pivot.
-			SetTarget(touchWorldPosition + deltaPositionOnMouseDown);
+			// The drop is judged from where the pointer landed, against where it grabbed the strip.
+			SetTarget(touchWorldPosition);
 		}
 		
 		void OnMouseUp () {

@@ -97,7 +97,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame
         internal void ResetBlockPositions () {
 			GameObject timerContainer = GameObject.Find("TimerContainer");
 			Destroy(timerContainer);
-			if(tweakValuesHereSlingShotGame.IsBoostActive) {
+			if(tweakValuesHereSlingShotGame != null && tweakValuesHereSlingShotGame.IsBoostActive) {
 				boostLineActor.FadeOutLine();
 			}
 			foreach (HolderActor holderActor in holderActors) {
@@ -247,7 +247,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame
 					if(!blockCreator.isIntegration) {
 						finalScore = CalculateScores();
 						ResetBlockPositions();
-						soundService.PlaySoundEffect(wrongSound);
+						soundService.PlaySoundEffect(correctSound);
 						return false;
 					}
 					soundService.PlaySoundEffect(correctSound);

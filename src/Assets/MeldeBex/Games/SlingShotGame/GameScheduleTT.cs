@@ -32,7 +32,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame {
 
 		internal override void GoToGame() {
 			gameLogic.moveBlocksToRandomPositions ();
-			if (gameTimer != null) {
+			if (gameTimer != null && tweakValuesHereSlingShotGame != null) {
 				gameTimer.StartTimer(tweakValuesHereSlingShotGame.gameduration, this);
 			}
 		}

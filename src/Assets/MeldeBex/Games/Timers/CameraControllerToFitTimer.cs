@@ -44,9 +44,9 @@ namespace Assets.MeldeBex.Games.Timers
             timerTransform.position = new Vector3(transformPos, 0, zDepth);
             var spriteOfTimer = timerTransform.GetComponentInChildren<SpriteRenderer>().sprite;
             float timerHeight = spriteOfTimer.bounds.size.x;
-            // The timer spans 80% of the strip width, camMove * 2. The sprite's x size is used
-            // because the timer is drawn sideways.
-            float timerScale = camMove * 2 / timerHeight * 0.8f;
+            // The timer spans 80% of the strip width, twice the camera's shift either way. The
+            // sprite's x size is used because the timer is drawn sideways.
+            float timerScale = Mathf.Abs(camMove) * 2 / timerHeight * 0.8f;
             // A negative y scale on the left side mirrors the timer.
             timerTransform.localScale = new Vector3(timerScale, handedness * timerScale, 1);
         }

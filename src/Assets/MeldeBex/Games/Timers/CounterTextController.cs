@@ -27,9 +27,8 @@ namespace Assets.MeldeBex.Games.Timers
             var meshRenderer = GetComponent<MeshRenderer>();
             // The white text is drawn above the black shadow child.
             meshRenderer.sortingOrder = 5;
-            // This assumes the first MeshRenderer found in children belongs to the child;
-            // GetComponentInChildren can also return the one on this object.
-            meshRenderer = GetComponentInChildren<MeshRenderer>();
+            // The black shadow child is drawn below it.
+            meshRenderer = transform.GetChild(0).GetComponent<MeshRenderer>();
             meshRenderer.sortingOrder = 4;
         }
 
