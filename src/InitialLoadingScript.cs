@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 using com.jalvaria.core.entities.principal.player;
 
@@ -99,7 +100,7 @@ public class InitialLoadingScript : MonoBehaviour {
 										device.uniqueId = keyValuePair [1];
 										break;
 								case "density":
-										device.densityFactor = float.Parse (keyValuePair [1]);
+										device.densityFactor = float.Parse (keyValuePair [1], CultureInfo.InvariantCulture);
 										break;
 								case "heightPixels":
 										device.pxHeight = int.Parse (keyValuePair [1]);
@@ -110,7 +111,7 @@ public class InitialLoadingScript : MonoBehaviour {
 								case "dpi":
 										// dpi may arrive with a fraction, so it is parsed as
 										// double and truncated, e.g. "320.5" becomes 320.
-										device.dpi = (int)(double.Parse (keyValuePair [1]));
+										device.dpi = (int)(double.Parse (keyValuePair [1], CultureInfo.InvariantCulture));
 										break;
 								case "sessionId":
 										sessionId = keyValuePair [1];

@@ -33,7 +33,7 @@ public class LoginScript : MonoBehaviour {
     /// Written by the hashing thread and read in Update, which hands the result back to the main
     /// thread where Unity calls are allowed.
     /// </summary>
-    private bool isFinished;
+    private volatile bool isFinished;
 
     public void LoginButtonPressed()
     {

@@ -58,13 +58,14 @@ public class MusicService : MonoBehaviour
         }
 
     /// <summary>
-    /// Unmutes first so Update may start a track during the fade. That track sets its volume to
-    /// playbackVolume, and the running tween then overwrites it on its next update.
+    /// Stops a running fade first, so a fade out's completion cannot mute the music again. Unmutes
+    /// so Update may start a track during the fade; the tween rises to playbackVolume.
     /// </summary>
     public static void fadeIn()
     {
+        LeanTween.cancel(musicSource.gameObject);
         muteMusic = false;
-        LeanTween.value(musicSource.gameObject, musicSource.volume, 1, fadeTime)
+        LeanTween.value(musicSource.gameObject, musicSource.volume, musicSource.GetComponent<MusicService>().playbackVolume, fadeTime)
                     .setOnUpdate((float val) =>
                     {
                         musicSource.volume = val;

@@ -441,7 +441,7 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
             {
 
                 // If we are sending a non strict request we should not show a retry Dialog
-                if (this.body.GetType().Equals(typeof(NonStrictRequest)))
+                if (this.body != null && this.body.GetType().Equals(typeof(NonStrictRequest)))
                 {
                     yield break;
                 }

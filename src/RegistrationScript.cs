@@ -30,7 +30,7 @@ public class RegistrationScript : MonoBehaviour {
 
 	private string hashed;
 
-	private bool isFinished = false;
+	private volatile bool isFinished = false;
 
 	private static Logger logger = new Logger(typeof(RegistrationScript));
 	public void RegisterButtonPressed() {

@@ -49,10 +49,10 @@ namespace UnityEngine
                 ("kernel", Environment.OSVersion.Version.ToString()),
                 ("system", RuntimeInformation.OSDescription),
                 ("uniqueId", uniqueId),
-                ("density", "1"),
+                ("density", "1.5"),
                 ("heightPixels", Screen.height.ToString()),
                 ("widthPixels", Screen.width.ToString()),
-                ("dpi", "160"),
+                ("dpi", "240.0"),
                 ("sessionId", Headless.AndroidSessionId),
             };
             return string.Join(";", pairs.Where(p => p.Item2 != null)

@@ -189,6 +189,11 @@ namespace Game.Tests
 
             Assert.True(Headless.RunUntil(() => App.boughtTickets.Concat(App.lootedTickets).Any(t => t.auid == "ticket-1")));
             Assert.Equal(FullScreenPanels.RaffleDialogue, DisplayFullscreenDialogues.activeFullscreenDialogue);
+
+            // The same refresh (a request without a body) with no connection offers a retry.
+            Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:1/");
+            new ItemUpdateTask().ExecuteTask(null);
+            Assert.True(Headless.RunUntil(() => DisplayFullscreenDialogues.activeFullscreenDialogue == FullScreenPanels.RetryDialogue));
             Assert.Empty(Headless.Errors);
         }
 
@@ -205,6 +210,15 @@ namespace Game.Tests
             Assert.True(Headless.RunUntil(() => !PersistencyService.nonStrictActionsSending));
             Assert.True(player.player.manualLotteryMode);
             Assert.Empty(PersistencyService.LoadAllAbstractAppActionsFromHardDisk().abstractAppActions);
+
+            // One queued while a send is out waits in the backup; a request that then fails keeps it queued.
+            PersistencyService.nonStrictActionsSending = true;
+            PersistencyService.SaveAbstractAppActionToHardDisk(mode);
+            PersistencyService.nonStrictActionsSending = false;
+            Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:1/");
+            NetworkService.ExecuteTask(new PushIdTask(new PushIdRequest { action = new PushIdAction() }), null, null);
+            Assert.True(Headless.RunUntil(() => DisplayFullscreenDialogues.activeFullscreenDialogue == FullScreenPanels.RetryDialogue));
+            Assert.Single(PersistencyService.LoadAllAbstractAppActionsFromHardDisk().abstractAppActions);
             Assert.Empty(Headless.Errors);
         }
 
@@ -284,6 +298,40 @@ namespace Game.Tests
             Assert.Equal(LoginMethod.FACEBOOK, App.player.accountType);
             Assert.Equal("Carla Cook", App.player.uname);
             Assert.Equal(Sex.FEMALE, App.playerProfile.gender);
+            Assert.Empty(Headless.Errors);
+        }
+
+        // Job 7: a cancelled sign-in, a profile that can't be read, register pressed with no profile held
+        [Fact]
+        public void SocialSignInCancelAndProfileFailureStopAndRegisterSignsInFirst()
+        {
+            Menu();
+            FacebookLoginRegisterScript script = new GameObject("Facebook").AddComponent<FacebookLoginRegisterScript>();
+            script.errorText = Field<Text>("Error");
+            script.email = Field<InputField>("Email");
+            script.userName = Field<InputField>("UserName");
+
+            // Cancelled: no profile is asked for and no error shows.
+            script.LoginWithFacebook();
+            Headless.RunFrames(10);
+            Assert.False(FB.IsLoggedIn);
+            Assert.Equal("", script.errorText.text);
+
+            // Signed in, but the profile request keeps failing: after a few tries the failure shows.
+            FB.StandInAccount = new FacebookStandInAccount { UserId = "fb-2", TokenString = "token-2", Name = "Dan Dale", Email = "dan@example.com" };
+            script.LoginWithFacebook();
+            Headless.Frame();
+            FacebookStandInAccount account = FB.StandInAccount;
+            FB.StandInAccount = null;
+            Assert.True(Headless.RunUntil(() => script.errorText.text == TextUtils.LoadStringFromId("LoginFailed")));
+
+            // Register pressed with no profile held (as after a failed login): it signs in and registers.
+            FB.StandInAccount = account;
+            script.email.text = "dan@example.com";
+            script.userName.text = "Dan Dale";
+            script.RegisterButtonClicked();
+            Assert.True(Headless.RunUntil(() => !App.player.anonymous));
+            Assert.Equal("dan@example.com", server.Store.ByFacebookUid("fb-2").player.emailAddress);
             Assert.Empty(Headless.Errors);
         }
 
@@ -411,6 +459,18 @@ namespace Game.Tests
             Assert.True(Headless.RunUntil(() => App.pushNotificationRegistrationId == "push-7"));
             Assert.Equal("push-7", player.device.pushId);
 
+            // The next start has the id stored for this version: the listeners are told at once.
+            ReadyListener listener = new ReadyListener();
+            immortal.GetComponent<PushNotificationReceiver>().RegisterListener(listener);
+            PushNotificationRegister.CheckForPushId();
+            Assert.Equal(1, listener.ready);
+            Assert.Single(Headless.AndroidCalls, "getPushId()");
+
+            // A push text without a subtitle, or without the alert's end marker, has those fields empty.
+            Assert.Equal("Hi", PushNotificationFieldReaderUtil.GetTitle("'title': 'Hi title'"));
+            Assert.Equal("", PushNotificationFieldReaderUtil.GetSubtitle("'title': 'Hi title'"));
+            Assert.Equal("", PushNotificationFieldReaderUtil.GetAlert("'alert': 'Hello'"));
+
             lock (server.Store)
             {
                 player.player.coins = 30;
@@ -420,6 +480,15 @@ namespace Game.Tests
 
             Assert.True(Headless.RunUntil(() => App.player.coins == 30));
             Assert.Empty(Headless.Errors);
+        }
+
+        private class ReadyListener : AbstractPushNotificationListener
+        {
+            public int ready;
+
+            public void MessageReceived(string lastMessage) { }
+
+            public void ReadyToListenForPushNotifications() { ready++; }
         }
     }
 }

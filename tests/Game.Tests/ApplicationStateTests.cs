@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using Assets.MeldeBex.Application;
@@ -68,6 +69,29 @@ namespace Game.Tests
             Assert.Equal("s2", app.sessionId);
             Assert.Single(app.swapGameBoosts);
             Assert.Equal(2, app.quests.Count);
+        }
+
+        [Fact]
+        public void TweakablesAreReadByTheirKeysAndWithADotOnACommaDevice()
+        {
+            World.Fresh();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                StartResponse reply = Reply();
+                reply.tweakables.Add(new Tweakable { name = "game_variables.rubber_game.level1.first_star", value = "45" });
+                reply.tweakables.Add(new Tweakable { name = "loot_system.category2.a", value = "1.5" });
+                ApplicationHandler.HandleStartResponse(reply);
+
+                JalvariaApplication app = ApplicationHandler.GetJalvariaApplication();
+                Assert.Equal(45, app.gameValues.rubberLevel1Category1);
+                Assert.Equal(1.5, app.lootValues.category2a);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -16,6 +16,7 @@ using com.jalvaria.core.dto.app.action;
 using com.jalvaria.core.dto.app.response;
 using com.jalvaria.core.entities.game;
 using com.jalvaria.core.entities.item.boost;
+using com.jalvaria.core.entities.item.loot;
 using com.jalvaria.core.entities.match;
 using com.jalvaria.core.entities.quest;
 using Server;
@@ -187,6 +188,10 @@ namespace Game.Tests
                 // 500 points reach the first two of the three loot tiers.
                 Assert.Equal(2, evaluation.lootedItems.Count);
                 Assert.All(evaluation.lootedItems, looted => Assert.Equal(result.id, looted.gameResultId));
+
+                // A spot game gives one item of the configured tier, marked with it: A is the top tier.
+                app.gameValues.spotLootType = LootType.A;
+                Assert.Equal(LootType.A, Assert.Single(LootService.CalculateLootDebrief(new com.jalvaria.core.entities.game.SpotGame(), 0)).item.lootType);
                 MenuWorld.NoErrors();
             }
             finally

@@ -39,6 +39,14 @@ namespace Game.Tests
             Headless.Frame();
             Assert.True(music.isPlaying);
 
+            // A fade in while a fade out still runs: the music stays on once both times are over.
+            MusicService.fadeOut();
+            Headless.Frame();
+            MusicService.fadeIn();
+            Headless.RunFrames(150);
+            Assert.False(MusicService.muteMusic);
+            Assert.True(music.isPlaying);
+
             // A button sound plays through the canvas' sound system; sounds switched off mute every
             // source but the music's, and no effect plays any more.
             SoundSystem effects = canvas.manager.GetComponent<SoundSystem>();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Assets.MeldeBex.Application;
 using Assets.MeldeBex.Request;
@@ -34,10 +35,22 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", server.BaseAddress);
                 string data = World.Fresh();
 
-                RunStart();
+                // A device whose culture writes decimals with a comma; the bridge's numbers have a dot.
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    RunStart();
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
                 string session = ApplicationHandler.GetJalvariaApplication().sessionId;
                 PlayerStore.PlayerData player = server.Store.Active(session);
                 Assert.NotNull(player.device.uniqueId);
+                Assert.Equal(1.5f, player.device.densityFactor);
+                Assert.Equal(240, player.device.dpi);
                 Assert.True(File.Exists(Path.Combine(data, ApplicationHandler.JALVARIA_APPLICATION_SAVELOCATION)));
 
                 // The server changes the player; the next start (same data folder) must fetch it with the stored session.

@@ -70,7 +70,7 @@ namespace Assets.AppEntities
         public const string RUBBERCORRECTANSWERMULTIPLIERSTRING = "game_variables.rubber_game.general.correct_answer_multiplier";
         public const string RUBBERLEVEL1DURATIONSTRING = "game_variables.rubber_game.level1.duration";
         public const string RUBBERLEVEL1AREASTRING = "game_variables.rubber_game.level1.area";
-        public const string RUBBERLEVEL1CATEGORY1STRING = "game_variables.rubber_game.level1.first_start";
+        public const string RUBBERLEVEL1CATEGORY1STRING = "game_variables.rubber_game.level1.first_star";
         public const string RUBBERLEVEL1CATEGORY2STRING = "game_variables.rubber_game.level1.second_star";
         public const string RUBBERLEVEL1CATEGORY3STRING = "game_variables.rubber_game.level1.third_star";
 

@@ -59,7 +59,8 @@ namespace Facebook.Unity
                 LoginResult result;
                 if (account == null)
                 {
-                    result = new LoginResult(null, null, null, true);
+                    // As the SDK answers a cancel: no token, but a raw result with the flag.
+                    result = new LoginResult(new Dictionary<string, object> { ["cancelled"] = true }, null, null, true);
                 }
                 else
                 {

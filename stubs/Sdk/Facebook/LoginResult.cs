@@ -1,4 +1,4 @@
-// Stands in for the Facebook SDK's LoginResult: a login answer; a cancelled one carries no data.
+// Stands in for the Facebook SDK's LoginResult: a login answer; a cancelled one carries only its flag.
 using System.Collections.Generic;
 
 namespace Facebook.Unity

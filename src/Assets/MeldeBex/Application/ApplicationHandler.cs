@@ -9,6 +9,7 @@ using com.jalvaria.core.entities.quest;
 using com.jalvaria.core.entities.tweak;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Assets.AppEntities;
 using Assets.MeldeBex.Services;
@@ -335,40 +336,39 @@ namespace Assets.MeldeBex.Application
 
                             // Loot system
                             case "loot_system.category1.c":
-                                // Double.Parse also follows the current culture. The value "0.5"
-                                // reads as 0.5 where the decimal mark is a dot, but fails or
-                                // misreads where it is a comma.
-                                tempLootValues.category1c = Double.Parse( tweakable.value );
+                                // Fractions are read in the invariant culture, so the server's
+                                // "0.5" reads as 0.5 whatever the device's decimal mark.
+                                tempLootValues.category1c = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category1.d":
-                                tempLootValues.category1d = Double.Parse( tweakable.value );
+                                tempLootValues.category1d = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category1.e":
-                                tempLootValues.category1e = Double.Parse( tweakable.value );
+                                tempLootValues.category1e = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category2.a":
-                                tempLootValues.category2a = Double.Parse( tweakable.value );
+                                tempLootValues.category2a = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category2.c":
-                                tempLootValues.category2c = Double.Parse( tweakable.value );
+                                tempLootValues.category2c = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category2.d":
-                                tempLootValues.category2d = Double.Parse( tweakable.value );
+                                tempLootValues.category2d = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category2.e":
-                                tempLootValues.category2e = Double.Parse( tweakable.value );
+                                tempLootValues.category2e = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category3.a":
-                                tempLootValues.category3a = Double.Parse( tweakable.value );
+                                tempLootValues.category3a = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category3.c":
-                                tempLootValues.category3c = Double.Parse( tweakable.value );
+                                tempLootValues.category3c = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category3.d":
-                                tempLootValues.category3d = Double.Parse( tweakable.value );
+                                tempLootValues.category3d = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "loot_system.category3.e":
-                                tempLootValues.category3e = Double.Parse( tweakable.value );
+                                tempLootValues.category3e = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             // A non-price key that sits inside the loot section but fills the
                             // boost settings.
@@ -376,7 +376,7 @@ namespace Assets.MeldeBex.Application
                                 tempBoostValues.boostDuration = Int32.Parse( tweakable.value );
                                 break;
                             case "boost.diamond.red.multiplier":
-                                tempBoostValues.diamondRedMultiplier = Double.Parse( tweakable.value );
+                                tempBoostValues.diamondRedMultiplier = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
 
                             // Quest
@@ -386,10 +386,10 @@ namespace Assets.MeldeBex.Application
                             case "quest.lake.first_treasure_points":
                                 // Treasure thresholds are parsed as float even though max points
                                 // is an integer, so fractional thresholds are allowed.
-                                tempQuestValues.lakeFirstTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.lakeFirstTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.lake.second_treasure_points":
-                                tempQuestValues.lakeSecondTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.lakeSecondTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.lake.first_treasure":
                                 // The treasure contents arrive as a JSON list of items inside the
@@ -406,10 +406,10 @@ namespace Assets.MeldeBex.Application
                                 tempQuestValues.streetMaxPoints = Int32.Parse( tweakable.value );
                                 break;
                             case "quest.street.first_treasure_points":
-                                tempQuestValues.streetFirstTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.streetFirstTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.street.second_treasure_points":
-                                tempQuestValues.streetSecondTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.streetSecondTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.street.first_treasure":
                                 tempQuestValues.streetFirstTreasure = JsonUtils.DeserializeString<List<Item>>( tweakable.value );
@@ -424,10 +424,10 @@ namespace Assets.MeldeBex.Application
                                 tempQuestValues.funparkMaxPoints = Int32.Parse( tweakable.value );
                                 break;
                             case "quest.funpark.first_treasure_points":
-                                tempQuestValues.funparkFirstTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.funparkFirstTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.funpark.second_treasure_points":
-                                tempQuestValues.funparkSecondTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.funparkSecondTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.funpark.first_treasure":
                                 tempQuestValues.funparkFirstTreasure = JsonUtils.DeserializeString<List<Item>>( tweakable.value );
@@ -442,10 +442,10 @@ namespace Assets.MeldeBex.Application
                                 tempQuestValues.forestMaxPoints = Int32.Parse( tweakable.value );
                                 break;
                             case "quest.forest.first_treasure_points":
-                                tempQuestValues.forestFirstTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.forestFirstTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.forest.second_treasure_points":
-                                tempQuestValues.forestSecondTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.forestSecondTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.forest.first_treasure":
                                 tempQuestValues.forestFirstTreasure = JsonUtils.DeserializeString<List<Item>>( tweakable.value );
@@ -460,10 +460,10 @@ namespace Assets.MeldeBex.Application
                                 tempQuestValues.mountainMaxPoints = Int32.Parse( tweakable.value );
                                 break;
                             case "quest.mountain.first_treasure_points":
-                                tempQuestValues.mountainFirstTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.mountainFirstTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.mountain.second_treasure_points":
-                                tempQuestValues.mountainSecondTreasurePoints = float.Parse( tweakable.value );
+                                tempQuestValues.mountainSecondTreasurePoints = float.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "quest.mountain.first_treasure":
                                 tempQuestValues.mountainFirstTreasure = JsonUtils.DeserializeString<List<Item>>( tweakable.value );
@@ -577,7 +577,7 @@ namespace Assets.MeldeBex.Application
                                 tempGameValues.oneHandedLevel1RollerSpeed = Int32.Parse( tweakable.value );
                                 break;
                             case "game_variables.one_handed_bandit_game.general.margin_parts_width_fraction":
-                                tempGameValues.oneHandedMarginPartsWidth = Double.Parse( tweakable.value );
+                                tempGameValues.oneHandedMarginPartsWidth = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "game_variables.one_handed_bandit_game.general.per_roll_bonus":
                                 tempGameValues.oneHandedPerRollBonus = Int32.Parse( tweakable.value );
@@ -599,19 +599,19 @@ namespace Assets.MeldeBex.Application
                                 tempGameValues.rubberBasePoints = Int32.Parse( tweakable.value );
                                 break;
                             case "game_variables.rubber_game.general.boost_area_mod":
-                                tempGameValues.rubberBoostAreaModificator = Double.Parse( tweakable.value );
+                                tempGameValues.rubberBoostAreaModificator = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "game_variables.rubber_game.general.correct_answer_multiplier":
-                                tempGameValues.rubberCorrectAnswerMultiplier = Double.Parse( tweakable.value );
+                                tempGameValues.rubberCorrectAnswerMultiplier = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "game_variables.rubber_game.level1.area":
-                                tempGameValues.rubberLevel1Area = Double.Parse( tweakable.value );
+                                tempGameValues.rubberLevel1Area = Double.Parse( tweakable.value, CultureInfo.InvariantCulture );
                                 break;
                             case "game_variables.rubber_game.level1.duration":
                                 tempGameValues.rubberLevel1Duration = Int32.Parse( tweakable.value );
                                 break;
                             // FIRST STAR
-                            case "game_variables.rubber_game.level1.first_start":
+                            case "game_variables.rubber_game.level1.first_star":
                                 tempGameValues.rubberLevel1Category1 = Int32.Parse( tweakable.value );
                                 break;
                             // SECOND STAR

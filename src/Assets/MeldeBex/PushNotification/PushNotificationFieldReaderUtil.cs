@@ -29,15 +29,17 @@ namespace Assets.MeldeBex.PushNotification {
 		/// <summary>
 		/// Assumes the format 'key' + one character + '...' + endIdentifier. For example, "'title':
 		/// 'Hi title'" gives "Hi". The slice ends where endIdentifier starts, and the result is
-		/// trimmed.
+		/// trimmed. A missing key or end marker gives an empty field.
 		/// </summary>
 		private static string GetSubMessage(string message,
 		                                    string startIdentifier,
 		                                    string endIdentifier) {
 			int indexOfTitleStart = message.IndexOf(startIdentifier);
+			if (indexOfTitleStart < 0) return "";
 			message = message.Substring(indexOfTitleStart + startIdentifier.Length + 1);
 			int startSubMessage = message.IndexOf("'") + 1;
 			int endSubMessage = message.IndexOf(endIdentifier);
+			if (endSubMessage < startSubMessage) return "";
 			return message.Substring (startSubMessage, endSubMessage-startSubMessage).Trim();
 		}
 	}

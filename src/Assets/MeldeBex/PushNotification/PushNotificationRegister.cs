@@ -28,6 +28,7 @@ namespace Assets.MeldeBex.PushNotification {
 				}
 			} else {
 				logger.Debug("push notification: StartPushNotificationReceiver without register");
+				GameObject.FindGameObjectWithTag("ImmortalMonobehaviour").GetComponent<PushNotificationReceiver>().StartPushNotificationReceiver();
 			}
 		}
 		

@@ -46,6 +46,11 @@ namespace Assets.MeldeBex.RegistrationAndLogin
         /// </summary>
         private bool registerClicked = false;
 
+        /// <summary>
+        /// Graph profile requests failed in a row; after three the player is told the login failed.
+        /// </summary>
+        private int failedGraphRequests = 0;
+
         void Start()
         {
             if (wasInitialized)
@@ -128,7 +133,7 @@ namespace Assets.MeldeBex.RegistrationAndLogin
             {
                 logger.Debug("error " + result.Error);
             }
-            else if (!string.IsNullOrEmpty(result.RawResult))
+            else if (!result.Cancelled && !string.IsNullOrEmpty(result.RawResult))
             {
                 logger.Debug("success " + result.RawResult);
                 GetUserInformation();
@@ -151,12 +156,13 @@ namespace Assets.MeldeBex.RegistrationAndLogin
         protected void GetUserInformation()
         {
             logger.Debug("GetUserInformation");
+            failedGraphRequests = 0;
             FB.API("/me?fields=id,name,first_name,last_name,email,birthday,gender", Facebook.Unity.HttpMethod.GET, APICallback);
         }
 
         /// <summary>
-        /// On a Graph error the same request is sent again with this callback, so a lasting error
-        /// repeats without a limit.
+        /// On a Graph error the same request is sent again with this callback, up to three tries;
+        /// then the login failure is shown.
         /// </summary>
         protected void APICallback(IGraphResult graphresult)
         {
@@ -165,7 +171,14 @@ namespace Assets.MeldeBex.RegistrationAndLogin
             {
                 logger.Debug("error " + graphresult.Error);
                 //If graph request fails we attempt it again.
-                FB.API("/me?fields=id,name,first_name,last_name,email,birthday,gender", Facebook.Unity.HttpMethod.GET, APICallback);
+                if (++failedGraphRequests < 3)
+                {
+                    FB.API("/me?fields=id,name,first_name,last_name,email,birthday,gender", Facebook.Unity.HttpMethod.GET, APICallback);
+                }
+                else
+                {
+                    errorText.text = TextUtils.LoadStringFromId("LoginFailed");
+                }
             }
             else
             {
@@ -420,8 +433,8 @@ namespace Assets.MeldeBex.RegistrationAndLogin
         }
 
         /// <summary>
-        /// Requires a stored action from SwitchToRegisterTab; after a plain login failure it is
-        /// null and this throws.
+        /// Uses the stored action from SwitchToRegisterTab; after a plain login failure there is
+        /// none, and the sign-in starts again instead.
         /// </summary>
         public void RegisterButtonClicked()
         {
@@ -437,6 +450,11 @@ namespace Assets.MeldeBex.RegistrationAndLogin
             {
                 logger.Debug("username not valid");
                 errorText.text = TextUtils.LoadStringFromId("usernameNotValid");
+                return;
+            }
+            if (registerSocialAction == null)
+            {
+                LoginWithFacebook();
                 return;
             }
             // Player-edited values override whatever came from Facebook.

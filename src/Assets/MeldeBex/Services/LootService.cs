@@ -65,12 +65,13 @@ namespace Assets.MeldeBex.Services
             else if (game.GetType().Equals(typeof(SpotGame)))
             {
                 // Spot games ignore the score and give exactly one item, whose tier comes from
-                // configured game values; an unmatched loot type gives an empty list.
+                // configured game values (A tier 3, C tier 1, as the loot is marked); an unmatched
+                // loot type gives an empty list.
                 switch (gameValues.spotLootType)
                 {
                     case LootType.A:
                         DebriefItem lootItem = new DebriefItem();
-                        lootItem.item = CalculateCategoryLoot(application, 1, amountOfTicketsLooted);
+                        lootItem.item = CalculateCategoryLoot(application, 3, amountOfTicketsLooted);
                         lootItem.threshold = 1;
                         lootList.Add(lootItem);
                         break;
@@ -82,7 +83,7 @@ namespace Assets.MeldeBex.Services
                         break;
                     case LootType.C:
                         DebriefItem lootItemC = new DebriefItem();
-                        lootItemC.item = CalculateCategoryLoot(application, 3, amountOfTicketsLooted);
+                        lootItemC.item = CalculateCategoryLoot(application, 1, amountOfTicketsLooted);
                         lootItemC.threshold = 1;
                         lootList.Add(lootItemC);
                         break;

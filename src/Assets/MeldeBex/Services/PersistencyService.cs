@@ -163,6 +163,8 @@ namespace Assets.MeldeBex.Services
                         hardDiskAbstractAppActions.abstractAppActions.Add(abstractAppAction);
                     }
 
+                    // The merged queue is saved before the backup goes, so a failed send keeps it.
+                    SaveObjectToHardDisk(hardDiskAbstractAppActions, "data");
                     FileUtils.DeleteFile("data_backup", null);
                 }
             }
