@@ -318,6 +318,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
                 }
                 else
                 {
+                    hashed = null;
                     SendProfileUpdateRequest();
                 }
             }
@@ -403,8 +404,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
             {
                 action.minAge = (int)minAge;
             }
-            // Null when no password was entered, and also left over from an earlier save in this
-            // session.
+            // Null when no password was entered.
             action.hashedPassword = hashed;
             request.action = action;
 
