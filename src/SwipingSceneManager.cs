@@ -227,10 +227,8 @@ public class SwipingSceneManager
 	public void SetXPosition(float newX) {
 		if (backgroundScene != null) {
 			backgroundScene.transform.position = new Vector3 (newX, backgroundScene.transform.position.y);
-			blurredScene.transform.position = new Vector3 (newX, blurredScene.transform.position.y);
-		} else {
-			blurredScene.transform.position = new Vector3 (newX, blurredScene.transform.position.y);
 		}
+		blurredScene.transform.position = new Vector3 (newX, blurredScene.transform.position.y);
 	}
 
 	public GameObject GetGameObject() {
