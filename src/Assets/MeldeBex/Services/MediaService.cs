@@ -28,7 +28,7 @@ namespace Assets.MeldeBex.Services
 
             string[] mediaUrls = null;
 
-            bool[] alphaMask = null;
+            bool[] isVideo = null;
             Type type = game.GetType();
             logger.Debug("type is " + type.ToString());
             if (type.Equals(typeof(FindDifferencesGame)))
@@ -48,11 +48,11 @@ namespace Assets.MeldeBex.Services
                 mediaUrls[0] = ((Game)(game)).gameMediaTargeting.gameMedia.mediaUrl;
 
                 mediaUrls[1] = ((Game)(game)).gameMediaTargeting.banner.bannerUrl;
-                // Spot games pass a per-URL alpha mask: the game image is marked true and the
+                // Spot games pass a per-URL video flag: the game media is marked true and the
                 // banner false, lined up by index with mediaUrls.
-                alphaMask    = new Boolean[2];
-                alphaMask[0] = true;
-                alphaMask[1] = false;
+                isVideo    = new Boolean[2];
+                isVideo[0] = true;
+                isVideo[1] = false;
 
             }
             else { 
@@ -64,7 +64,7 @@ namespace Assets.MeldeBex.Services
                 mediaUrls[1] = ((Game)(game)).gameMediaTargeting.banner.bannerUrl;
             }
 
-            if (alphaMask == null)
+            if (isVideo == null)
             {
                 MediaLoaderTask mediaLoaderTask = new MediaLoaderTask(mediaUrls, "pictures", true);
 
@@ -72,7 +72,7 @@ namespace Assets.MeldeBex.Services
             }
             else
             {
-                MediaLoaderTask mediaLoaderTask = new MediaLoaderTask(mediaUrls, "pictures", alphaMask, true);
+                MediaLoaderTask mediaLoaderTask = new MediaLoaderTask(mediaUrls, "pictures", isVideo, true);
 
                 mediaLoaderTask.DownloadMedia(onSuccess);
 
