@@ -289,7 +289,7 @@ namespace Assets.MeldeBex.Services
             {
                 spriteName = boost.Name + "_inactive";
             }
-            Sprite boostSprite = (Sprite)UnityEngine.Resources.Load<Sprite>(spriteName);
+            Sprite boostSprite = UnityEngine.Resources.Load<Sprite>(spriteName);
             return boostSprite;
         }
 

@@ -36,8 +36,8 @@ namespace Assets.MeldeBex.Services
                 logger.Debug("type is FindDifferencesGame!");
                 mediaUrls = new string[3];
                 mediaUrls[0] = ((FindDifferencesGame)(game)).faultyMedia.mediaUrl;
-                mediaUrls[1] = ((FindDifferencesGame)(game)).gameMediaTargeting.gameMedia.mediaUrl;
-                mediaUrls[2] = ((Game)(game)).gameMediaTargeting.banner.bannerUrl;
+                mediaUrls[1] = game.gameMediaTargeting.gameMedia.mediaUrl;
+                mediaUrls[2] = game.gameMediaTargeting.banner.bannerUrl;
                 
             }
             else if (type.Equals(typeof(SpotGame)))
@@ -45,9 +45,9 @@ namespace Assets.MeldeBex.Services
                 logger.Debug("type is SpotGame!");
                 mediaUrls = new string[2];
 
-                mediaUrls[0] = ((Game)(game)).gameMediaTargeting.gameMedia.mediaUrl;
+                mediaUrls[0] = game.gameMediaTargeting.gameMedia.mediaUrl;
 
-                mediaUrls[1] = ((Game)(game)).gameMediaTargeting.banner.bannerUrl;
+                mediaUrls[1] = game.gameMediaTargeting.banner.bannerUrl;
                 // Spot games pass a per-URL video flag: the game media is marked true and the
                 // banner false, lined up by index with mediaUrls.
                 isVideo    = new Boolean[2];
@@ -59,9 +59,9 @@ namespace Assets.MeldeBex.Services
                 logger.Debug("type is Game!");
                 mediaUrls = new string[2];
 
-                mediaUrls[0] = ((Game)(game)).gameMediaTargeting.gameMedia.mediaUrl;
+                mediaUrls[0] = game.gameMediaTargeting.gameMedia.mediaUrl;
 
-                mediaUrls[1] = ((Game)(game)).gameMediaTargeting.banner.bannerUrl;
+                mediaUrls[1] = game.gameMediaTargeting.banner.bannerUrl;
             }
 
             if (isVideo == null)
