@@ -194,7 +194,7 @@ namespace Assets.MeldeBex.Request
 
                     // This is set when player data arrived. The shop then refreshes as well, since
                     // its prices and coin totals depend on the player.
-                    bool isItKeyAvailable = false;
+                    bool playerDataArrived = false;
                     List<GameObject> fullScreenPanels = canvasManager.fullScreenPanels;
 
                     // We need to update the profile page and the shop page on startcall
@@ -214,11 +214,11 @@ namespace Assets.MeldeBex.Request
                             }
                         }
 
-                        isItKeyAvailable = true;
+                        playerDataArrived = true;
                     }
 
                     // The shop refreshes when new player data or new items arrived.
-                    if (isItKeyAvailable || startResponse.items != null)
+                    if (playerDataArrived || startResponse.items != null)
                     {
                         foreach (GameObject fullScreenPanel in fullScreenPanels)
                         {
