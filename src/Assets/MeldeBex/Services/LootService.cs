@@ -138,25 +138,25 @@ namespace Assets.MeldeBex.Services
             // still wins nothing past tier 1.
             if (pointsAchieved >= thresholdA)
             {
-                DebriefItem item = new DebriefItem();
-                item.item = CalculateCategoryLoot(application, 1, amountOfTicketsLooted);
-                item.threshold = thresholdA;
+                DebriefItem tier1Loot = new DebriefItem();
+                tier1Loot.item = CalculateCategoryLoot(application, 1, amountOfTicketsLooted);
+                tier1Loot.threshold = thresholdA;
                 
-                lootList.Add(item);
+                lootList.Add(tier1Loot);
                 if (pointsAchieved >= thresholdB)
                 {
-                    DebriefItem item2 = new DebriefItem();
-                    item2.item = CalculateCategoryLoot(application, 2, amountOfTicketsLooted);
-                    item2.threshold = thresholdB;
-                    lootList.Add(item2);
+                    DebriefItem tier2Loot = new DebriefItem();
+                    tier2Loot.item = CalculateCategoryLoot(application, 2, amountOfTicketsLooted);
+                    tier2Loot.threshold = thresholdB;
+                    lootList.Add(tier2Loot);
 
                     if (pointsAchieved >= thresholdC)
                     {
-                        DebriefItem item3 = new DebriefItem();
+                        DebriefItem tier3Loot = new DebriefItem();
 
-                        item3.item = CalculateCategoryLoot(application, 3, amountOfTicketsLooted);
-                        item3.threshold = thresholdC;
-                        lootList.Add(item3);
+                        tier3Loot.item = CalculateCategoryLoot(application, 3, amountOfTicketsLooted);
+                        tier3Loot.threshold = thresholdC;
+                        lootList.Add(tier3Loot);
                     }
                 }
             }
@@ -391,22 +391,22 @@ namespace Assets.MeldeBex.Services
             coinbag.auid = ActionUtils.GetUUID();
             coinbag.reason = ItemReason.LOOTED;
             coinbag.lootType = LootType.C;
-            DebriefItem item = new DebriefItem();
-            item.item = coinbag;
-            item.threshold = 0;
+            DebriefItem coinBagLoot = new DebriefItem();
+            coinBagLoot.item = coinbag;
+            coinBagLoot.threshold = 0;
 
-            lootList.Add(item);
+            lootList.Add(coinBagLoot);
             GetItemProbabilities(application, 2);
             Item boost = new BlockGameBoost();
             boost.createdOn = ActionUtils.GetCurrentDate();
             boost.auid = ActionUtils.GetUUID();
             boost.reason = ItemReason.LOOTED;
             boost.lootType = LootType.B;
-            DebriefItem item2 = new DebriefItem();
-            item2.item = boost;
-            item2.threshold = 0;
+            DebriefItem boostLoot = new DebriefItem();
+            boostLoot.item = boost;
+            boostLoot.threshold = 0;
 
-            lootList.Add(item2);
+            lootList.Add(boostLoot);
 
 
            if (application.playerTutorial.afterGame1Tutorial.finishedOn.HasValue)
@@ -418,11 +418,11 @@ namespace Assets.MeldeBex.Services
                 ticket.auid = ActionUtils.GetUUID();
                 ticket.reason = ItemReason.LOOTED;
                 ticket.lootType = LootType.A;
-                DebriefItem item3 = new DebriefItem();
-                item3.item = ticket;
-                item3.threshold = 0;
+                DebriefItem ticketLoot = new DebriefItem();
+                ticketLoot.item = ticket;
+                ticketLoot.threshold = 0;
 
-                lootList.Add(item3);
+                lootList.Add(ticketLoot);
                 return lootList;
             }
            
@@ -463,7 +463,7 @@ namespace Assets.MeldeBex.Services
             itemProbabilities.matchMakingMemoryGameBoostProbability = GetItemProbability(matchMakingMemoryGameBoostAmount, category);
    
             int findDifferencesGameBoostAmount = application.findDifferencesGameBoosts.Count;
-            itemProbabilities.findDifferencesGameBoostProbability = GetItemProbability(findDifferencesGameBoostAmount, category);;
+            itemProbabilities.findDifferencesGameBoostProbability = GetItemProbability(findDifferencesGameBoostAmount, category);
 
             int blockGameBoostAmount = application.blockGameBoosts.Count;
             itemProbabilities.blockGameBoostProbability = GetItemProbability(blockGameBoostAmount, category);
