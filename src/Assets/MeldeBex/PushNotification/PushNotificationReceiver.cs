@@ -27,7 +27,7 @@ namespace Assets.MeldeBex.PushNotification {
 			PushIdTask pushTask = new PushIdTask (request);
 			// The id and the version are saved only after the server accepts them. On failure,
 			// CheckForPushId registers again on the next start.
-			NetworkService.ExecuteTask<PlaySpResponse>(pushTask, (PlaySpResponse obj) => {
+			NetworkService.ExecuteTask<PlaySpResponse>(pushTask, (PlaySpResponse response) => {
 				logger.Debug("push notification: Send to registrationId our server");
 				Application.JalvariaApplication application = ApplicationHandler.GetJalvariaApplication ();
 				application.pushNotificationRegistrationId = registrationId;

@@ -218,12 +218,12 @@ namespace Assets.MeldeBex.Services
                     logger.Debug("stack was full, commit it!");
                     NonStrictRequest nonStrictRequest = new NonStrictRequest();
                     NonStrictTask nonStrictTask = new NonStrictTask(nonStrictRequest);
-                    Action<PlaySpResponse> performAfterSuccess = obj =>
+                    Action<PlaySpResponse> performAfterSuccess = response =>
                     {
                         DeleteAbstractAppActionFromHardDisk();
                         nonStrictActionsSending = false;
                     };
-                    Action<RestExceptionResponseBody> performAfterError = obj =>
+                    Action<RestExceptionResponseBody> performAfterError = error =>
                     {
                         nonStrictActionsSending = false;
                     };
@@ -279,12 +279,12 @@ namespace Assets.MeldeBex.Services
 
                     NonStrictRequest nonStrictRequest = new NonStrictRequest();
                     NonStrictTask nonStrictTask = new NonStrictTask(nonStrictRequest);
-                    Action<PlaySpResponse> performAfterSuccess = obj =>
+                    Action<PlaySpResponse> performAfterSuccess = response =>
                     {
                         DeleteAbstractAppActionFromHardDisk();
                         nonStrictActionsSending = false;
                     };
-                    Action<RestExceptionResponseBody> performAfterError = obj =>
+                    Action<RestExceptionResponseBody> performAfterError = error =>
                     {
                         nonStrictActionsSending = false;
                     };
