@@ -52,8 +52,8 @@ namespace Assets.MeldeBex.Services
         internal static string GetMonsterOfQuest(Quest quest)
         {
             string questFullName = quest.ToString();
-            int splitWord = questFullName.LastIndexOf(".") + 1;
-            questFullName = questFullName.Substring(splitWord, questFullName.Length-splitWord);
+            int typeNameStart = questFullName.LastIndexOf(".") + 1;
+            questFullName = questFullName.Substring(typeNameStart, questFullName.Length-typeNameStart);
             QuestType questType =(QuestType) Enum.Parse(typeof(QuestType),questFullName);
             return QuestService.GetMonsterOfQuest(questType);
         }
@@ -81,8 +81,8 @@ namespace Assets.MeldeBex.Services
         internal static string GetInActiveMonsterOfQuest(Quest quest)
         {
             string questFullName = quest.ToString();
-            int splitWord = questFullName.LastIndexOf(".") + 1;
-            questFullName = questFullName.Substring(splitWord, questFullName.Length - splitWord);
+            int typeNameStart = questFullName.LastIndexOf(".") + 1;
+            questFullName = questFullName.Substring(typeNameStart, questFullName.Length - typeNameStart);
             QuestType questType = (QuestType)Enum.Parse(typeof(QuestType), questFullName);
             return QuestService.GetInActiveMonsterOfQuest(questType);
         }
