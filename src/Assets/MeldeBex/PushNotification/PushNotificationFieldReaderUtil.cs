@@ -34,9 +34,9 @@ namespace Assets.MeldeBex.PushNotification {
 		private static string GetSubMessage(string message,
 		                                    string startIdentifier,
 		                                    string endIdentifier) {
-			int indexOfTitleStart = message.IndexOf(startIdentifier);
-			if (indexOfTitleStart < 0) return "";
-			message = message.Substring(indexOfTitleStart + startIdentifier.Length + 1);
+			int indexOfKey = message.IndexOf(startIdentifier);
+			if (indexOfKey < 0) return "";
+			message = message.Substring(indexOfKey + startIdentifier.Length + 1);
 			int startSubMessage = message.IndexOf("'") + 1;
 			int endSubMessage = message.IndexOf(endIdentifier);
 			if (endSubMessage < startSubMessage) return "";
