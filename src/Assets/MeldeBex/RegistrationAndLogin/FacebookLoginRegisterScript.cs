@@ -271,9 +271,9 @@ namespace Assets.MeldeBex.RegistrationAndLogin
                 if (!string.IsNullOrEmpty(name))
                 {
                     // Names are cut to 25 characters, e.g. a 30-character name keeps its first 25.
-                    if (name.Length > 25)
+                    if (name.Length > ValidationUtil.MAX_USERNAME_LENGTH)
                     {
-                        name = name.Substring(0, 25);
+                        name = name.Substring(0, ValidationUtil.MAX_USERNAME_LENGTH);
                     }
                     registerSocialAction.uname = name;
                 }

@@ -10,7 +10,7 @@ namespace Assets.MeldeBex.Utils
         private const int MIN_PASSWORD_LENGTH = 6;
         private const int MIN_USERNAME_LENGTH = 3;
         // Facebook names are cut to this length before they are offered as user names.
-        private const int MAX_USERNAME_LENGTH = 25;
+        internal const int MAX_USERNAME_LENGTH = 25;
 
         private static readonly Regex EMAIL = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s]{2,}$");
         private static readonly Regex NAME = new Regex(@"^\p{L}[\p{L} '\-\.]{0,49}$");
