@@ -52,7 +52,7 @@ namespace PasswordForgotten
                 ActionService.FillCommonFieldsInAction(action);
 
                 PasswordForgotTask task = new PasswordForgotTask(request);
-                NetworkService.ExecuteTask<PlaySpResponse>(task, delegate (PlaySpResponse player)
+                NetworkService.ExecuteTask<PlaySpResponse>(task, delegate (PlaySpResponse response)
                 {
                     DisplayFullscreenDialogues.HideFullScreenDialogue();
                     // On success the login panel is replaced by the standard UI and a confirmation
