@@ -62,21 +62,17 @@ namespace PasswordForgotten
                 },
                 delegate (RestExceptionResponseBody restExceptionResponseBody)
                 {
-                    RestExceptionReason? restExceptionReason = restExceptionResponseBody.reason;
-                    if (restExceptionReason.HasValue)
+                    // Only PLAYER_NOT_FOUND and SOCIAL_PASSWORD_RECOVER get a message; other
+                    // reasons or no reason leave the error text empty, as cleared at the
+                    // start.
+                    switch (restExceptionResponseBody.reason)
                     {
-                        // Only PLAYER_NOT_FOUND and SOCIAL_PASSWORD_RECOVER get a message; other
-                        // reasons or no reason leave the error text empty, as cleared at the
-                        // start.
-                        switch (restExceptionReason.Value)
-                        {
-                            case RestExceptionReason.PLAYER_NOT_FOUND:
-                                DisplayErrorMessage("playerNotFound");
-                                break;
-                            case RestExceptionReason.SOCIAL_PASSWORD_RECOVER:
-                                DisplayErrorMessage("socialPasswordRecover");
-                                break;
-                        }
+                        case RestExceptionReason.PLAYER_NOT_FOUND:
+                            DisplayErrorMessage("playerNotFound");
+                            break;
+                        case RestExceptionReason.SOCIAL_PASSWORD_RECOVER:
+                            DisplayErrorMessage("socialPasswordRecover");
+                            break;
                     }
                     logger.Debug("error " + restExceptionResponseBody.reason);
                     DisplayFullscreenDialogues.HideFullScreenDialogue();
