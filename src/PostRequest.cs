@@ -92,9 +92,7 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
             String json = JsonUtils.SerializeObject(body);
             logger.Debug("sending request to " + path + " with content " + json);
 
-            Encoding utf8 = Encoding.UTF8;
-
-            byte[] data = utf8.GetBytes(json);
+            byte[] data = Encoding.UTF8.GetBytes(json);
             return new WWW(path, data, Config.GetHeaders(loseProgress));
         }
         else
