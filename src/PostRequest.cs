@@ -117,11 +117,11 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
         spw.Stop();
         logger.Debug("Request took: " + spw.ElapsedMilliseconds);
 
-        Dictionary<string, string> dic = www.responseHeaders;
+        Dictionary<string, string> responseHeaders = www.responseHeaders;
         string timeStampString = string.Empty;
         // The TIMESTAMP header is optional. When it is present it must be a valid long, or the
         // parse throws inside the coroutine.
-        dic.TryGetValue("TIMESTAMP", out timeStampString);
+        responseHeaders.TryGetValue("TIMESTAMP", out timeStampString);
 
         if (!string.IsNullOrEmpty(timeStampString))
         {
@@ -149,7 +149,7 @@ public class PostRequest<ResultClass> where ResultClass : AbstractAppResponseObj
             PersistencyService.DeleteAbstractAppActionFromHardDisk();
 
             string statusCode = string.Empty;
-            dic.TryGetValue("STATUS", out statusCode);
+            responseHeaders.TryGetValue("STATUS", out statusCode);
             // A missing STATUS header is treated as empty, so the response falls through to the
             // normal success path.
             statusCode = statusCode ?? string.Empty;
