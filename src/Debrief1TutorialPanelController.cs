@@ -9,8 +9,8 @@ internal class Debrief1TutorialPanelController : TutorialPanelController {
 
 		var masterTutorial = TutorialMaster.getInstance();
 		if (masterTutorial != null)	{
-			var tutorialType = masterTutorial.GetCurrentTutorialType();
-			if ((tutorialType == TutorialType.EmergencyTutorial) || (tutorialType == TutorialType.Quest1Tutorial)) {
+			var currentTutorialType = masterTutorial.GetCurrentTutorialType();
+			if ((currentTutorialType == TutorialType.EmergencyTutorial) || (currentTutorialType == TutorialType.Quest1Tutorial)) {
 				masterTutorial.SetCurrentTutorialTypeAndStep(TutorialType.Debrief1Tutorial);
 			}
 		}
@@ -23,8 +23,8 @@ internal class Debrief1TutorialPanelController : TutorialPanelController {
         var masterTutorial = TutorialMaster.getInstance();
         if (masterTutorial != null)
         {
-            var tutorialType = masterTutorial.GetCurrentTutorialType();
-            if (tutorialType == this.tutorialType)
+            var currentTutorialType = masterTutorial.GetCurrentTutorialType();
+            if (currentTutorialType == tutorialType)
             {
                 masterTutorial.SetCurrentTutorialTypeAndStep(TutorialType.Quest2Tutorial);
             }
