@@ -41,7 +41,7 @@ namespace Assets.MeldeBex.MainMenu.Lottery
         void OnEnable()
         {
             JalvariaApplication app = ApplicationHandler.GetJalvariaApplication();
-            SwithPanel(app.player.manualLotteryMode);
+            SwitchPanel(app.player.manualLotteryMode);
 
             HandleTickets();
             RecalculateTickets();
@@ -62,7 +62,7 @@ namespace Assets.MeldeBex.MainMenu.Lottery
             ticketImages.Clear();
         }
 
-        private void SwithPanel(bool manual)
+        private void SwitchPanel(bool manual)
         {
             automaticGO.SetActive(!manual);
             manualGO.SetActive(manual);
@@ -74,7 +74,7 @@ namespace Assets.MeldeBex.MainMenu.Lottery
         /// </summary>
         public void switchMode(bool manual)
         {
-            SwithPanel(manual);
+            SwitchPanel(manual);
             JalvariaApplication app = ApplicationHandler.GetJalvariaApplication();
             app.player.manualLotteryMode = manual;
             ApplicationHandler.SaveJalvariaApplicationToHardDisk();
