@@ -109,7 +109,7 @@ namespace Assets.MeldeBex.MainMenu.Lottery
             }
             middlePoint /= corners.Length;
             middlePoint = new Vector3(middlePoint.x, middlePoint.y, -5);
-            var explosionEffect = (GameObject) Instantiate(UnityEngine.Resources.Load<GameObject>("TicketExplosion"), middlePoint, Quaternion.identity);
+            Instantiate(UnityEngine.Resources.Load<GameObject>("TicketExplosion"), middlePoint, Quaternion.identity);
         }
 
         /// <summary>

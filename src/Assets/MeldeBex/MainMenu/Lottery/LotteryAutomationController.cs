@@ -105,16 +105,13 @@ namespace Assets.MeldeBex.MainMenu.Lottery
         {
             JalvariaApplication app = ApplicationHandler.GetJalvariaApplication();
          
-            var boughtTickets = app.boughtTickets;
-            var lootedTickets = app.lootedTickets;
-
             var ticketCollection = new List<Ticket>();
-            foreach (Ticket t in boughtTickets)
+            foreach (Ticket t in app.boughtTickets)
             {
                 if(!t.used)
                     ticketCollection.Add(t);
             }
-            foreach (Ticket t in lootedTickets)
+            foreach (Ticket t in app.lootedTickets)
             {
                 if(!t.used)
                     ticketCollection.Add(t);
