@@ -292,13 +292,13 @@ public class CanvasManager : MonoBehaviour, Assets.MeldeBex.Utils.IDeviceOrienta
     internal static bool GetIsFullScreenDialogueActive()
     {
         bool isFullScreenDialogueActive = false;
-        GameObject tmpCanvasManager = GameObject.FindGameObjectWithTag("CanvasManager");
-        if (tmpCanvasManager != null)
+        GameObject canvasManagerObject = GameObject.FindGameObjectWithTag("CanvasManager");
+        if (canvasManagerObject != null)
         {
-            CanvasManager tmpCanvasComponent = tmpCanvasManager.GetComponent<CanvasManager>();
-            if (tmpCanvasComponent != null)
+            CanvasManager canvasManager = canvasManagerObject.GetComponent<CanvasManager>();
+            if (canvasManager != null)
             {
-                GameObject fullScreenDialogueObject = tmpCanvasComponent.GetActiveFullScreenDialogueObject();
+                GameObject fullScreenDialogueObject = canvasManager.GetActiveFullScreenDialogueObject();
                 if (fullScreenDialogueObject != null 
                     && !fullScreenDialogueObject.name.Equals(GAME_SELECTION)
                     && !fullScreenDialogueObject.name.Equals(REGISTRATION_POPUP)

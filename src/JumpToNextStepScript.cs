@@ -10,12 +10,12 @@ public class JumpToNextStepScript : MonoBehaviour {
 			return;
 		}
 
-		GameObject tutorial_gameobject = GameObject.FindGameObjectWithTag("Tutorial");
-		if (tutorial_gameobject == null) {
+		GameObject tutorialObject = GameObject.FindGameObjectWithTag("Tutorial");
+		if (tutorialObject == null) {
 			return;
 		}
 
-		TutorialPanelController tutorial = tutorial_gameobject.GetComponent<TutorialPanelController>();
+		TutorialPanelController tutorial = tutorialObject.GetComponent<TutorialPanelController>();
 		tutorial.ResetJumpToNextStep ();
 		tutorial.JumpOnceToNextStepFromOutside ();
 	}

@@ -44,11 +44,11 @@ namespace Assets.MeldeBex.MainMenu
                 }
                 // Game buttons are blocked while the selection panel opens.
                 GameContainerActor.allowedToUseButtons = false;
-                GameObject canvasManager2 = GameObject.FindGameObjectWithTag("CanvasManager");
+                GameObject canvasManagerObject = GameObject.FindGameObjectWithTag("CanvasManager");
 
-                CanvasManager canvasManagerScript = canvasManager2.GetComponent<CanvasManager>();
+                CanvasManager canvasManagerScript = canvasManagerObject.GetComponent<CanvasManager>();
 
-                canvasManager2.GetComponent<SoundSystem>().PlaySoundEffect("button");
+                canvasManagerObject.GetComponent<SoundSystem>().PlaySoundEffect("button");
 
                 canvasManagerScript.changeUIPanel(FullScreenPanels.GameSelection);
 

@@ -14,10 +14,10 @@ namespace Assets.MeldeBex.MainMenu.FunPark
 			logger.Debug("AfterGame2 was shown!");
 			if(!ApplicationHandler.GetJalvariaApplication().playerTutorial.lotteryTutorial.startedOn.HasValue){
 				logger.Debug("LotteryTutorial was not shown, navigate to the lottery");
-				ScrollingManager sm = GameObject.FindGameObjectWithTag ("ScrollingManager").GetComponent<ScrollingManager> ();
-				if(sm != null) {
+				ScrollingManager scrollingManager = GameObject.FindGameObjectWithTag ("ScrollingManager").GetComponent<ScrollingManager> ();
+				if(scrollingManager != null) {
 					logger.Debug("navigate!");
-					sm.ScrollToScene(SwipingScenes.Lottery);
+					scrollingManager.ScrollToScene(SwipingScenes.Lottery);
 				}
 			}
 		}
