@@ -122,8 +122,8 @@ namespace Assets.MeldeBex.MainMenu.Profile
         /// </summary>
         public void SaveButtonPressed()
         {
-            GameObject go = GameObject.FindGameObjectWithTag("CanvasManager");
-            go.GetComponent<SoundSystem>().PlaySoundEffect("button");
+            GameObject canvasManager = GameObject.FindGameObjectWithTag("CanvasManager");
+            canvasManager.GetComponent<SoundSystem>().PlaySoundEffect("button");
             errorText.GetComponent<Text>().text = string.Empty;
 
             // The email is trimmed and lowercased so that a change in case alone does not count as
@@ -412,7 +412,7 @@ namespace Assets.MeldeBex.MainMenu.Profile
             ProfileUpdateTask profileUpdateTask = new ProfileUpdateTask(request);
             // The local copy changes only after the server reports success, so a rejected update
             // leaves the stored profile as it was.
-            NetworkService.ExecuteTask(profileUpdateTask, delegate (PlaySpResponse obj)
+            NetworkService.ExecuteTask(profileUpdateTask, delegate (PlaySpResponse response)
             {
                 application.player.emailAddress = emailAddress;
                 application.player.uname = uname;

@@ -53,12 +53,12 @@ namespace Assets.MeldeBex.MainMenu.Settings
 
 		private void DisplayErrorMessage(string textID)
 		{
-			string str = TextUtils.LoadStringFromId(textID);
+			string errorMessage = TextUtils.LoadStringFromId(textID);
 			// An empty lookup result is treated as a missing text, so the id itself is shown
 			// instead.
-			if (str.Length != 0)
+			if (errorMessage.Length != 0)
 			{
-				this.errorText.GetComponent<UnityEngine.UI.Text>().text = str;
+				this.errorText.GetComponent<UnityEngine.UI.Text>().text = errorMessage;
 			}
 			else
 			{
@@ -68,8 +68,8 @@ namespace Assets.MeldeBex.MainMenu.Settings
 
 		public void SaveButtonPressed()
 		{          
-			GameObject cm = GameObject.FindGameObjectWithTag("CanvasManager");
-			cm.GetComponent<SoundSystem>().PlaySoundEffect("button");
+			GameObject canvasManager = GameObject.FindGameObjectWithTag("CanvasManager");
+			canvasManager.GetComponent<SoundSystem>().PlaySoundEffect("button");
 			// The tutorial switch is left out on purpose, since it never goes to the server.
 			if (appSettings != null && soundButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.sounds &&
 				musicButton.GetComponent<SwitchButtonController>().IsButtonActive() == appSettings.music &&
@@ -99,7 +99,7 @@ namespace Assets.MeldeBex.MainMenu.Settings
 				SettingsUpdateTask task = new SettingsUpdateTask(request);
 				NetworkService.ExecuteTask<PlaySpResponse>(
 					task,
-					(player) =>
+					(response) =>
 					{
 						logger.Debug("success");
 						{
