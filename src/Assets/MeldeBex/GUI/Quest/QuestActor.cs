@@ -70,19 +70,19 @@ namespace Assets.MeldeBex.GUI.Quest
             // Needs at least three GameType values. With fewer, the third pick reads from an empty
             // list and throws.
             Array values = Enum.GetValues(typeof(GameType));
-            List<GameType> valuesMinusTNT = new List<GameType>();
+            List<GameType> remainingGameTypes = new List<GameType>();
 
             foreach (GameType gameType in values)
             {
-                valuesMinusTNT.Add(gameType);
+                remainingGameTypes.Add(gameType);
             }
 
             for (int i = 0; i < chosenGameTypes.Length; i++)
             {
                 // The RandomInt bounds appear to be inclusive, which would make Count - 1 the last
                 // index. Removing each pick keeps the three games distinct.
-                chosenGameTypes[i] = valuesMinusTNT[MathUtils.RandomInt(0, valuesMinusTNT.Count - 1)];
-                valuesMinusTNT.Remove(chosenGameTypes[i]);
+                chosenGameTypes[i] = remainingGameTypes[MathUtils.RandomInt(0, remainingGameTypes.Count - 1)];
+                remainingGameTypes.Remove(chosenGameTypes[i]);
                 isGameContainerActorActive[i] = true;
             }
             //one random index in the boolean array isGameContainerActorActive will be overridden with a new random value.
