@@ -208,10 +208,10 @@ public class ScrollingManager : MonoBehaviour {
             {
                 using (var activity = androidPlugin.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    var temp = GameObject.FindGameObjectWithTag("ImmortalMonobehaviour").GetComponent<ImmortalMonoBehaviour>();
+                    var immortalMonoBehaviour = GameObject.FindGameObjectWithTag("ImmortalMonobehaviour").GetComponent<ImmortalMonoBehaviour>();
                     // Marked before leaving Unity so the activity switch is treated as intentional
                     // navigation.
-                    temp.isNavigatingAway = true;
+                    immortalMonoBehaviour.isNavigatingAway = true;
                     activity.Call("goToJalvariaActivity", filePath);
                 }
             }
@@ -319,8 +319,8 @@ public class ScrollingManager : MonoBehaviour {
         // drops below 0.1.
         scrollingHardLock = true;
         var main = Camera.main;
-        var cameraTransfom = main.transform;
-        Vector3 distance = cameraTransfom.position - scrollTarget.transform.position;
+        var cameraTransform = main.transform;
+        Vector3 distance = cameraTransform.position - scrollTarget.transform.position;
         float deltaX = Time.deltaTime * SCROLLSPEED;
 
         if (distance.x < 0) {
@@ -340,7 +340,7 @@ public class ScrollingManager : MonoBehaviour {
 
         // Snapping finishes here, and SceneChanged then reloads neighbours for the new active
         // scene.
-        if (Mathf.Abs((cameraTransfom.position - scrollTarget.transform.position).x) < 0.1f) {
+        if (Mathf.Abs((cameraTransform.position - scrollTarget.transform.position).x) < 0.1f) {
             logger.Verbose("Scrolling Stopped");
             canvasManager.fadeInGui();
             scrollTarget = null;
@@ -351,7 +351,7 @@ public class ScrollingManager : MonoBehaviour {
 
     private void CalculateNewScrollTarget() {
         var main = Camera.main;
-        var cameraTransfom = main.transform;
+        var cameraTransform = main.transform;
 
         SwipingSceneManager curSceneManager = null;
         swipingSceneManagers.TryGetValue(activeSwipingScene, out curSceneManager);
@@ -367,13 +367,13 @@ public class ScrollingManager : MonoBehaviour {
         // A drag of at least SCENEWIDTHINCOORDINATES from the active scene's centre switches
         // scene; shorter drags snap back. Camera left of the scene means the user dragged right,
         // so the left neighbour becomes active.
-        float distansCenterScene = (cameraTransfom.position - curSceneManager.GetGameObject().transform.position).magnitude;
-        float absoluteDistanseX = (cameraTransfom.position - curSceneManager.GetGameObject().transform.position).x;
-        logger.Verbose("distanceToCenterScene "+ distansCenterScene);
-        logger.Verbose("distance.x "+ absoluteDistanseX);
+        float distanceToCenterScene = (cameraTransform.position - curSceneManager.GetGameObject().transform.position).magnitude;
+        float distanceX = (cameraTransform.position - curSceneManager.GetGameObject().transform.position).x;
+        logger.Verbose("distanceToCenterScene "+ distanceToCenterScene);
+        logger.Verbose("distance.x "+ distanceX);
 
-        if (distansCenterScene >= SCENEWIDTHINCOORDINATES) {
-            if (absoluteDistanseX < 0) {
+        if (distanceToCenterScene >= SCENEWIDTHINCOORDINATES) {
+            if (distanceX < 0) {
                 if (scrollingToLeftIsLocked){
                     logger.Verbose("Wanted to scroll left but it was locked!");
                     scrollTarget = curSceneManager.GetGameObject();
