@@ -318,8 +318,7 @@ public class ScrollingManager : MonoBehaviour {
         // Dragging stays locked while the glide runs and is released once the remaining distance
         // drops below 0.1.
         scrollingHardLock = true;
-        var main = Camera.main;
-        var cameraTransform = main.transform;
+        var cameraTransform = Camera.main.transform;
         Vector3 distance = cameraTransform.position - scrollTarget.transform.position;
         float deltaX = Time.deltaTime * SCROLLSPEED;
 
@@ -350,8 +349,7 @@ public class ScrollingManager : MonoBehaviour {
     }
 
     private void CalculateNewScrollTarget() {
-        var main = Camera.main;
-        var cameraTransform = main.transform;
+        var cameraTransform = Camera.main.transform;
 
         SwipingSceneManager curSceneManager = null;
         swipingSceneManagers.TryGetValue(activeSwipingScene, out curSceneManager);
@@ -478,13 +476,13 @@ public class ScrollingManager : MonoBehaviour {
         int scaleDownAnimationState =  Animator.StringToHash("ScaleDownAnimation");
         foreach (var go in GameObject.FindGameObjectsWithTag("QuestMap")) {
             if (go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash == scaleUpAnimationState) {
-                go.GetComponent<Animator>().Play(Animator.StringToHash("ScaleDownAnimation"));
+                go.GetComponent<Animator>().Play(scaleDownAnimationState);
             }
         }
 
         foreach (var go in GameObject.FindGameObjectsWithTag("QuestScopeButton")) {
             if (go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).shortNameHash == scaleDownAnimationState) {
-                go.GetComponent<Animator>().Play(Animator.StringToHash("ScaleUpAnimation"));
+                go.GetComponent<Animator>().Play(scaleUpAnimationState);
             }
         }
     }
@@ -521,7 +519,6 @@ public class ScrollingManager : MonoBehaviour {
         }
         logger.Verbose("onMouseUp");
         userIsDragging = false;
-        Vector3 delta = Input.mousePosition - lastPosition;
         if (!scrollingHardLock && !scrollingUILock ) {
             CalculateNewScrollTarget();
         }
@@ -614,10 +611,8 @@ public class ScrollingManager : MonoBehaviour {
                 if(script != null) {
                     script.Init();
 
-                    ProgressBoostScript[] pbScripts = script.gameObject.GetComponentsInChildren<ProgressBoostScript>();
-
-                    foreach (ProgressBoostScript pbs in pbScripts){
-                        pbs.Init();
+                    foreach (ProgressBoostScript progressBoostScript in script.gameObject.GetComponentsInChildren<ProgressBoostScript>()){
+                        progressBoostScript.Init();
                     }
 
                 }
