@@ -6,14 +6,12 @@ public class PlaceElementsOverTutorialScript : MonoBehaviour {
 
 	public void BringElementsToFront() {
 		foreach (SpriteRenderer spriteRenderer in elementsToPlaceOverTutorial) {
-			SpriteRenderer[] spriteRenderers = spriteRenderer.gameObject.GetComponentsInChildren<SpriteRenderer>(true);
-			foreach (SpriteRenderer spriteRen in spriteRenderers) {
+			foreach (SpriteRenderer spriteRen in spriteRenderer.gameObject.GetComponentsInChildren<SpriteRenderer>(true)) {
 				if (spriteRen.sortingOrder < 11)
 					spriteRen.sortingOrder += 11;
 			}
 
-			MeshRenderer[] meshRenderers = spriteRenderer.gameObject.GetComponentsInChildren<MeshRenderer>(true);
-			foreach (MeshRenderer meshRen in meshRenderers) {
+			foreach (MeshRenderer meshRen in spriteRenderer.gameObject.GetComponentsInChildren<MeshRenderer>(true)) {
 				if (meshRen.sortingOrder < 11)
 					meshRen.sortingOrder += 11;
 			}
@@ -22,14 +20,12 @@ public class PlaceElementsOverTutorialScript : MonoBehaviour {
 
 	public void SendElementsToBack() {
 		foreach (SpriteRenderer spriteRenderer in elementsToPlaceOverTutorial) {
-			SpriteRenderer[] spriteRenderers = spriteRenderer.gameObject.GetComponentsInChildren<SpriteRenderer>(true);
-			foreach (SpriteRenderer spriteRen in spriteRenderers) {
+			foreach (SpriteRenderer spriteRen in spriteRenderer.gameObject.GetComponentsInChildren<SpriteRenderer>(true)) {
 				if (spriteRen.sortingOrder > 10)
 					spriteRen.sortingOrder -= 11;
 			}
 
-			MeshRenderer[] meshRenderers = spriteRenderer.gameObject.GetComponentsInChildren<MeshRenderer>(true);
-			foreach (MeshRenderer meshRen in meshRenderers) {
+			foreach (MeshRenderer meshRen in spriteRenderer.gameObject.GetComponentsInChildren<MeshRenderer>(true)) {
 				if (meshRen.sortingOrder > 10)
 					meshRen.sortingOrder -= 11;
 			}

@@ -62,8 +62,7 @@ public class PrizeImageController : MonoBehaviour
     {
         logger.Debug("Awake was called");
         // Leftover tiles from an earlier instance are destroyed before loading starts.
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("PrizeItem");
-        foreach (GameObject prizeItem in gos)
+        foreach (GameObject prizeItem in GameObject.FindGameObjectsWithTag("PrizeItem"))
         {
             Destroy(prizeItem);
         }

@@ -47,9 +47,7 @@ public class TicketGiftedDialogueScript : MonoBehaviour
             // If the lookup returns nothing, the text already set on the component is kept.
             if (newText != null && newText.Length != 0)
             {
-                var text = GetComponent<Text>();
-
-                text.text = newText;
+                GetComponent<Text>().text = newText;
             }
         }
     }

@@ -69,10 +69,9 @@ namespace Assets.MeldeBex.GUI.Quest
         {
             // Needs at least three GameType values. With fewer, the third pick reads from an empty
             // list and throws.
-            Array values = Enum.GetValues(typeof(GameType));
             List<GameType> remainingGameTypes = new List<GameType>();
 
-            foreach (GameType gameType in values)
+            foreach (GameType gameType in Enum.GetValues(typeof(GameType)))
             {
                 remainingGameTypes.Add(gameType);
             }
