@@ -18,7 +18,7 @@ namespace Assets.MeldeBex.GameSelection
 
         void Awake()
         {
-            transform.transform.localScale = scaleOfGameContainer;
+            transform.localScale = scaleOfGameContainer;
         }
 
         protected override void SetGameTypeIndicatorSprite(Sprite sprite)

@@ -133,7 +133,7 @@ namespace Assets.MeldeBex.GameSelection
             {
                 if (playerTutorial.quest2Tutorial.finishedOn == null
                     && jalvariaApplication.blockGameBoosts.Count > 0
-                    && questType == global::com.jalvaria.core.entities.quest.QuestType.FunparkQuest)
+                    && questType == QuestType.FunparkQuest)
                 {
                     bool containsBlockGameBoost = false;
                     foreach (Boost boost in jalvariaApplication.activeBoosts)
