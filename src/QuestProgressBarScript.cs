@@ -43,11 +43,11 @@ public class QuestProgressBarScript : MonoBehaviour {
     {
         boostTray.SetActive(true);
         particles = particleGO.GetComponentsInChildren<ParticleSystem>();
-        foreach (ParticleSystem partikel in particles)
+        foreach (ParticleSystem particle in particles)
         {
-            if (partikel.name.Equals("QP3_newColor"))
+            if (particle.name.Equals("QP3_newColor"))
             {
-                partikel.startColor = GetColorForParticles(questType);
+                particle.startColor = GetColorForParticles(questType);
             }
         }
         Init();

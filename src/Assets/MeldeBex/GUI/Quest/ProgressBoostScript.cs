@@ -184,7 +184,7 @@ namespace Assets.MeldeBex.GUI.Quest
         /// Restores the found flag from the quest data, so a treasure found in an earlier session
         /// is not granted again. A found marker's Image is hidden, so the marker no longer shows.
         /// </summary>
-        private void CheckIfBoosterWasRecieved()
+        private void CheckIfBoosterWasReceived()
         {
             foreach (com.jalvaria.core.entities.quest.Quest quest in ApplicationHandler.GetJalvariaApplication().quests)
             {
@@ -325,7 +325,7 @@ namespace Assets.MeldeBex.GUI.Quest
             }
 
             // Must run after type is set, because it matches quests by that type.
-            CheckIfBoosterWasRecieved();
+            CheckIfBoosterWasReceived();
 
             //position boost image to its task on the progressbar
             this.transform.localPosition = new Vector3(
