@@ -184,7 +184,7 @@ public class QuestProgressBarScript : MonoBehaviour {
                 else if (newFillAmount <= 1f)
                 {
                     logger.Debug(questType + " progress <=1 ");
-                    this.progressBar.fillAmount = (float) quest.progress;
+                    this.progressBar.fillAmount = newFillAmount;
                     this.oldFillAmount = progressBar.fillAmount;
                     // Truncates to whole percent. For example, 0.456 shows 45/100%.
                     int currentPercentage = (int)(quest.progress * 100);

@@ -105,7 +105,7 @@ public class TutorialPanelController : MonoBehaviour {
         // panels gives 3, which ends the tutorial.
         int nextStep = GetCurrentStep() + 1;
 
-        TutorialMaster.getInstance().IncreaseTutorialStep(tutorialType, GetCurrentStep() + 1, stepPanelsToActivate.Length);
+        TutorialMaster.getInstance().IncreaseTutorialStep(tutorialType, nextStep, stepPanelsToActivate.Length);
 
         if (nextStep < stepPanelsToActivate.Length) {
             var nextPanel = stepPanelsToActivate[nextStep];
