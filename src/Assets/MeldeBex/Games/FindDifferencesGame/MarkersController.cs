@@ -100,47 +100,44 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 		internal MarkerActor WhichMarkerWasTouched(Vector2 mousePositionInWorldCoordinatesWithAbsoluteYAxis)
 		{
 			touchDownedMarkersOnAdvertisementImage.Clear();
-			MarkerActor[] array = markerActors;
-			foreach (MarkerActor markerActor in array)
+			foreach (MarkerActor markerActor in markerActors)
 			{
 				markerActor.originalMarkerCollider2D.enabled = true;
 			}
-			Collider2D[] array2 = Physics2D.OverlapPointAll(mousePositionInWorldCoordinatesWithAbsoluteYAxis);
-			array = markerActors;
-			foreach (MarkerActor markerActor2 in array)
+			Collider2D[] touchedColliders = Physics2D.OverlapPointAll(mousePositionInWorldCoordinatesWithAbsoluteYAxis);
+			foreach (MarkerActor markerActor in markerActors)
 			{
-				markerActor2.originalMarkerCollider2D.enabled = false;
+				markerActor.originalMarkerCollider2D.enabled = false;
 			}
-			if (array2.Length > 0)
+			if (touchedColliders.Length > 0)
 			{
-				MarkerActor[] array3 = markerActors;
-				foreach (MarkerActor markerActor3 in array3)
+				foreach (MarkerActor markerActor in markerActors)
 				{
-					foreach (Collider2D x in array2)
+					foreach (Collider2D touchedCollider in touchedColliders)
 					{
-						if (markerActor3.originalMarkerCollider2D == x)
+						if (markerActor.originalMarkerCollider2D == touchedCollider)
 						{
-							touchDownedMarkersOnAdvertisementImage.Add(markerActor3);
+							touchDownedMarkersOnAdvertisementImage.Add(markerActor);
 						}
 					}
 				}
 				if (touchDownedMarkersOnAdvertisementImage.Count > 0)
 				{
-					MarkerActor result = null;
+					MarkerActor nearestMarker = null;
 					// Any real distance on screen is below this start value, so the first hit
 					// always wins at first.
-					float num = 1000f;
+					float smallestDistance = 1000f;
 					{
-						foreach (MarkerActor item in touchDownedMarkersOnAdvertisementImage)
+						foreach (MarkerActor touchedMarker in touchDownedMarkersOnAdvertisementImage)
 						{
-							float num2 = Vector2.Distance(item.originalMarker.transform.position, mousePositionInWorldCoordinatesWithAbsoluteYAxis);
-							if (num2 < num)
+							float distance = Vector2.Distance(touchedMarker.originalMarker.transform.position, mousePositionInWorldCoordinatesWithAbsoluteYAxis);
+							if (distance < smallestDistance)
 							{
-								num = num2;
-								result = item;
+								smallestDistance = distance;
+								nearestMarker = touchedMarker;
 							}
 						}
-						return result;
+						return nearestMarker;
 					}
 				}
 				return MoveNewMarkerOverImage();
