@@ -61,26 +61,26 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 				markerActors[i].originalMarker.name = markerName;
 				markerActors[i].originalMarker.transform.parent = markersContainer.transform;
 				markerActors[i].originalMarkerCollider2D = markerActors[i].originalMarker.GetComponentInChildren<Collider2D>();
-				SpriteRenderer component = markerActors[i].originalMarker.GetComponent<SpriteRenderer>();
+				SpriteRenderer markerSpriteRenderer = markerActors[i].originalMarker.GetComponent<SpriteRenderer>();
 				// In the tutorial the markers stay hidden until the hand first moves one onto the
 				// image.
 				if (tweakValuesHereFindDifferencesGame.isIntegration)
 				{
-					component.enabled = false;
+					markerSpriteRenderer.enabled = false;
 				}
 				// The size is a fraction of the usable screen height. For example, 0.04 times a
 				// height of 10 gives 0.4 world units, and the sprite is scaled to that width and
 				// height.
 				markerRadiusInWorldCoordinates = markerRadius * CoordinatesOfElements.GetHeightofScreenWithoutBordersInWorldCoordinates();
-				component.transform.localScale = new Vector3(markerRadiusInWorldCoordinates / component.sprite.bounds.size.x, markerRadiusInWorldCoordinates / component.sprite.bounds.size.y, 1f);
+				markerSpriteRenderer.transform.localScale = new Vector3(markerRadiusInWorldCoordinates / markerSpriteRenderer.sprite.bounds.size.x, markerRadiusInWorldCoordinates / markerSpriteRenderer.sprite.bounds.size.y, 1f);
 				// This centres the row on x = 0 with 1.5 radii between markers. With 5 markers, i
 				// = 0..4 maps to offsets -2..2 times 1.5 radii.
-				markerActors[i].originalMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * ((float)i - ((float)amountOfMarkers - 1f) / 2f), -CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
+				markerActors[i].originalMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * (i - (amountOfMarkers - 1f) / 2f), -CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
 				// The twin is cloned after scaling so that it inherits the same size. It starts
 				// inactive and is shown only once the marker is first grabbed.
 				markerActors[i].twinMarker = Instantiate(markerActors[i].originalMarker);
 				markerActors[i].twinMarker.name = markerName;
-				markerActors[i].twinMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * ((float)i - ((float)amountOfMarkers - 1f) / 2f), CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
+				markerActors[i].twinMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * (i - (amountOfMarkers - 1f) / 2f), CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
 				markerActors[i].twinMarker.transform.parent = markersContainer.transform;
 				markerActors[i].twinMarker.SetActive(false);
 				RandomizeAngle(markerActors[i].originalMarker.transform);
