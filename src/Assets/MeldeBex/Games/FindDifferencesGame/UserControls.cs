@@ -109,27 +109,27 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 			// The raw position is mapped again here. For ActMouseDown that means a second shift,
 			// since it already passes a mapped point.
 			Vector2 mousePositionWithAbsoluteYAxisInWorldCoordinates = getMousePositionWithAbsoluteYAxisInWorldCoordinates(position);
-			float num;
-			float num2;
-			float num3;
-			float num4;
+			float leftBorder;
+			float rightBorder;
+			float bottomBorder;
+			float topBorder;
 			if (!tweakValuesHereFindDifferencesGame.isIntegration)
 			{
-				num = (0f - CoordinatesOfElements.GetWidthOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.faultyTexture)) / 2f;
-				num2 = 0f - num;
-				num3 = CoordinatesOfElements.GetHalfHeightOfTextArea(tweakValuesHereFindDifferencesGame.normalTexture);
-				num4 = CoordinatesOfElements.GetHalfHeightOfTextArea(tweakValuesHereFindDifferencesGame.normalTexture) + CoordinatesOfElements.GetHeightOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture);
+				leftBorder = -CoordinatesOfElements.GetWidthOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.faultyTexture) / 2f;
+				rightBorder = -leftBorder;
+				bottomBorder = CoordinatesOfElements.GetHalfHeightOfTextArea(tweakValuesHereFindDifferencesGame.normalTexture);
+				topBorder = CoordinatesOfElements.GetHalfHeightOfTextArea(tweakValuesHereFindDifferencesGame.normalTexture) + CoordinatesOfElements.GetHeightOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture);
 			}
 			else
 			{
-				num = IntegrationController.GetLeftBorderOfImageInWorldCoordinates();
-				num2 = IntegrationController.GetRightBorderOfImageInWorldCoordinates();
-				num3 = IntegrationController.GetBottomBorderOfImageInWorldCoordinates();
-				num4 = IntegrationController.GetTopBorderOfImageInWorldCoordinates();
+				leftBorder = IntegrationController.GetLeftBorderOfImageInWorldCoordinates();
+				rightBorder = IntegrationController.GetRightBorderOfImageInWorldCoordinates();
+				bottomBorder = IntegrationController.GetBottomBorderOfImageInWorldCoordinates();
+				topBorder = IntegrationController.GetTopBorderOfImageInWorldCoordinates();
 			}
 			// Moves outside the image bounds are ignored, and the marker stays at its last valid
 			// spot.
-			if (mousePositionWithAbsoluteYAxisInWorldCoordinates.x > num && mousePositionWithAbsoluteYAxisInWorldCoordinates.x < num2 && mousePositionWithAbsoluteYAxisInWorldCoordinates.y > num3 && mousePositionWithAbsoluteYAxisInWorldCoordinates.y < num4)
+			if (mousePositionWithAbsoluteYAxisInWorldCoordinates.x > leftBorder && mousePositionWithAbsoluteYAxisInWorldCoordinates.x < rightBorder && mousePositionWithAbsoluteYAxisInWorldCoordinates.y > bottomBorder && mousePositionWithAbsoluteYAxisInWorldCoordinates.y < topBorder)
 			{
 				activeMarkerActor.originalMarker.transform.position = new Vector3(mousePositionWithAbsoluteYAxisInWorldCoordinates.x, mousePositionWithAbsoluteYAxisInWorldCoordinates.y, 0f);
 				if (tweakValuesHereFindDifferencesGame.isIntegration)
