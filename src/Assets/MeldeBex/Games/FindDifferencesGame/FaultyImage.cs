@@ -31,8 +31,8 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
             if (tweakValuesHereFindDifferencesGame.faultyTexture)
             {
                 spriteRenderer.transform.localScale = new Vector3(
-                    (float)CoordinatesOfElements.GetWidthOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture) / spriteRenderer.sprite.bounds.size.x,
-                    (float)CoordinatesOfElements.GetHeightOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture) / spriteRenderer.sprite.bounds.size.y,
+                    CoordinatesOfElements.GetWidthOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture) / spriteRenderer.sprite.bounds.size.x,
+                    CoordinatesOfElements.GetHeightOfAdInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture) / spriteRenderer.sprite.bounds.size.y,
                     1f);
             }
             if (tweakValuesHereFindDifferencesGame.isIntegration)

@@ -36,7 +36,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
             for (int i = 0; i < faultyImages.Length; i++)
             {
                 faultyImages[i] = new FaultyImage();
-                faultyImages[i].spriteGameObject = (GameObject)Instantiate(imagePrefab);
+                faultyImages[i].spriteGameObject = Instantiate(imagePrefab);
             }
 
             // Without an altered texture, neither sprite is assigned and the images keep the

@@ -69,7 +69,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 				GameValues gameValues = ApplicationHandler.GetJalvariaApplication().gameValues;
 				// The server gives the duration in milliseconds. For example, 20000 becomes 20
 				// seconds.
-				gameDuration = (float)gameValues.findDifferencesLevel1Duration / 1000f;
+				gameDuration = gameValues.findDifferencesLevel1Duration / 1000f;
 				necessaryDifferences = gameValues.findDifferencesLevel1NeccessaryDifferences;
 				zoomInTime = gameValues.findDifferencesZoomInTime;
 				pointsPerFoundDifferences = gameValues.findDifferencesCorrectDifference;

@@ -75,7 +75,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 				// A grabbed marker is drawn at double scale while dragged. ActMouseUp halves it
 				// again, so the two must stay paired.
 				activeMarkerActor = markersController.WhichMarkerWasTouched(position);
-				if ((bool)activeMarkerActor)
+				if (activeMarkerActor)
 				{
 					activeMarkerActor.twinMarker.SetActive(true);
 					activeMarkerActor.originalMarker.transform.localScale *= 2f;
@@ -147,7 +147,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 
 		internal void ActMouseDrag(Vector2 position)
 		{
-			if ((bool)activeMarkerActor)
+			if (activeMarkerActor)
 			{
 				SetActiveMarkerToMousePosition(position);
 			}
@@ -163,7 +163,7 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 
 		internal void ActMouseUp()
 		{
-			if ((bool)activeMarkerActor)
+			if (activeMarkerActor)
 			{
 				activeMarkerActor.originalMarker.transform.localScale /= 2f;
 				activeMarkerActor.twinMarker.transform.localScale /= 2f;
