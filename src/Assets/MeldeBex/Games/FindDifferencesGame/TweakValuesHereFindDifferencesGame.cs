@@ -48,12 +48,12 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 				return;
 			}
 			Texture2D texture2D = SubGameLoaderScript.GetTexture2D(0);
-			if (!(texture2D == null))
+			if (texture2D != null)
 			{
 				normalTexture = texture2D;
 			}
 			texture2D = SubGameLoaderScript.GetTexture2D(1);
-			if (!(texture2D == null))
+			if (texture2D != null)
 			{
 				faultyTexture = texture2D;
 			}
@@ -62,9 +62,9 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 			if (appGame != null)
 			{
 				List<com.jalvaria.core.entities.game.Position> differences = ((com.jalvaria.core.entities.game.FindDifferencesGame)appGame.playSpResponse.game).differences;
-				foreach (com.jalvaria.core.entities.game.Position item in differences)
+				foreach (com.jalvaria.core.entities.game.Position difference in differences)
 				{
-					differenceLocations.Add(new Vector2(item.x, item.y));
+					differenceLocations.Add(new Vector2(difference.x, difference.y));
 				}
 				GameValues gameValues = ApplicationHandler.GetJalvariaApplication().gameValues;
 				// The server gives the duration in milliseconds. For example, 20000 becomes 20
@@ -88,10 +88,9 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 		{
 			// Picks one difference at random and centres the hint there. Every hint actor shows
 			// the same spot.
-			Vector2 vector = differenceLocations[MathUtils.RandomInt(0, differenceLocations.Count - 1)];
-			Vector2 boostHintPositions = CoordinatesOfElements.GetBoostHintPositions(widthOfBoostHint, faultyTexture, vector);
-			BoostHintActor[] array = boostHintActors;
-			foreach (BoostHintActor boostHintActor in array)
+			Vector2 differenceLocation = differenceLocations[MathUtils.RandomInt(0, differenceLocations.Count - 1)];
+			Vector2 boostHintPositions = CoordinatesOfElements.GetBoostHintPositions(widthOfBoostHint, faultyTexture, differenceLocation);
+			foreach (BoostHintActor boostHintActor in boostHintActors)
 			{
 				if (IsBoostActive)
 				{
