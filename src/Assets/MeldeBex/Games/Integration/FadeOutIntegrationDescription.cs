@@ -9,11 +9,10 @@ namespace Assets.MeldeBex.Games.Integration
 	{
 		public void DestroyDescriptionBanner()
 		{
-			GameObject gameObject = GameObject.Find("IntegrationDescriptionBanner");
-			if (gameObject != null)
+			GameObject descriptionBanner = GameObject.Find("IntegrationDescriptionBanner");
+			if (descriptionBanner != null)
 			{
-				Animator component = gameObject.GetComponent<Animator>();
-				component.enabled = true;
+				descriptionBanner.GetComponent<Animator>().enabled = true;
 			}
 			base.enabled = false;
 		}
