@@ -14,7 +14,7 @@ namespace Assets.MeldeBex.Games.Integration
 			{
 				descriptionBanner.GetComponent<Animator>().enabled = true;
 			}
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Assets.MeldeBex.Games.Integration
 				readyToStartIntegration = false;
 				abstractIntegrationStartListener.StartIntegration();
 				abstractIntegrationStartListener = null;
-				base.enabled = false;
+				enabled = false;
 			}
 		}
 

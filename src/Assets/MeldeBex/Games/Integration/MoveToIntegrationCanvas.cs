@@ -10,7 +10,7 @@ namespace Assets.MeldeBex.Games.Integration
 		{
 			// worldPositionStays is false, so the layout is set relative to the canvas. The
 			// stretch anchors and zero offsets then fill the canvas completely.
-			base.transform.SetParent(GameObject.FindGameObjectWithTag(INTEGRATION_CANVAS).transform, false);
+			transform.SetParent(GameObject.FindGameObjectWithTag(INTEGRATION_CANVAS).transform, false);
 			RectTransform rectTransform = GetComponent<RectTransform>();
 			rectTransform.anchorMax = new Vector2(1f, 1f);
 			rectTransform.anchorMin = new Vector2(0f, 0f);
@@ -19,7 +19,7 @@ namespace Assets.MeldeBex.Games.Integration
 			rectTransform.localScale = new Vector3(1f, 1f, 1f);
 			rectTransform.eulerAngles = new Vector3(0f, 0f, 0f);
 			// As the first sibling it renders behind the canvas's other children.
-			base.transform.SetAsFirstSibling();
+			transform.SetAsFirstSibling();
 		}
 	}
 }

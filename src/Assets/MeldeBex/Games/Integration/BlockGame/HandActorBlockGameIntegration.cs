@@ -28,7 +28,7 @@ namespace Assets.MeldeBex.Games.Integration.BlockGame
 		public void TouchBlock()
 		{
 			// z = -10 puts the synthetic touch in front of the scene.
-			touch[0] = new Vector3(base.transform.position.x, base.transform.position.y, -10f);
+			touch[0] = new Vector3(transform.position.x, transform.position.y, -10f);
 			hexagonTouchDetector.ActTouch(touch, 1);
 		}
 
@@ -45,7 +45,7 @@ namespace Assets.MeldeBex.Games.Integration.BlockGame
 			// parent.
 			GetComponent<FadeOutIntegrationDescription>().DestroyDescriptionBanner();
 			hexagonTouchDetector.SetTouchingAllowed();
-			Object.Destroy(base.transform.parent.gameObject);
+			Destroy(transform.parent.gameObject);
 		}
 
 		internal void SetBlockPosition(Vector2 position, int index)
@@ -62,7 +62,7 @@ namespace Assets.MeldeBex.Games.Integration.BlockGame
 
 		private void SetParentPosition(int index)
 		{
-			base.transform.parent.position = blockPositions[index];
+			transform.parent.position = blockPositions[index];
 		}
 	}
 }

@@ -19,14 +19,14 @@ namespace Assets.MeldeBex.Games.Integration.FindTheDifferencesGame
 
 		public void TapWithFinger()
 		{
-			userControls.ActMouseDown(base.transform.position);
+			userControls.ActMouseDown(transform.position);
 			userControls.ActMouseUp();
 		}
 
 		public void PutFingerDown()
 		{
 			isDragging = true;
-			userControls.ActMouseDown(base.transform.position);
+			userControls.ActMouseDown(transform.position);
 		}
 
 		public void LiftFinger()
@@ -41,14 +41,14 @@ namespace Assets.MeldeBex.Games.Integration.FindTheDifferencesGame
 		{
 			if (isDragging)
 			{
-				userControls.ActMouseDrag(base.transform.position);
+				userControls.ActMouseDrag(transform.position);
 			}
 		}
 
 		public void DisableHand()
 		{
 			GetComponent<FadeOutIntegrationDescription>().DestroyDescriptionBanner();
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }
