@@ -95,9 +95,9 @@ namespace Assets.MeldeBex.Games.BlockGame {
         }
 
         private void MakeAllHexagonClear() {
-            foreach (GameObject gameObject in hexagons) {
-                if (gameObject) {
-                    HexagonActor hexagonActor = gameObject.GetComponent<HexagonActor>();
+            foreach (GameObject hexagon in hexagons) {
+                if (hexagon) {
+                    HexagonActor hexagonActor = hexagon.GetComponent<HexagonActor>();
                     if (hexagonActor) {
                         hexagonActor.ChangeToNormalColor();
                     }
@@ -187,9 +187,9 @@ namespace Assets.MeldeBex.Games.BlockGame {
                 gameTimer.gameObject.SetActive(false);
                 ourCamera.orthographicSize = 5;
                 ourCamera.transform.position = new Vector3(0, 0, -10);
-                foreach (GameObject gameObject in hexagons) {
-                    if (gameObject != null) {
-                        gameObject.SetActive(false);
+                foreach (GameObject hexagon in hexagons) {
+                    if (hexagon != null) {
+                        hexagon.SetActive(false);
                     }
                 }
             }
