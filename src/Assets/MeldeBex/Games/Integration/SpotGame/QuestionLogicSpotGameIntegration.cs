@@ -46,24 +46,24 @@ namespace Assets.MeldeBex.Games.Integration.SpotGame
             answerButtonListeners = GetComponentsInChildren<AnswerButtonListener>();
             // Pool of unassigned buttons; each answer takes a random button from it, so no button
             // gets two answers.
-            List<AnswerButtonListener> list = new List<AnswerButtonListener>();
+            List<AnswerButtonListener> unassignedButtons = new List<AnswerButtonListener>();
 
             for (int i = 0; i < answerButtonListeners.Length; i++)
             {
-                list.Add(answerButtonListeners[i]);
+                unassignedButtons.Add(answerButtonListeners[i]);
             }
 
             for (int i = 0; i < answerButtonListeners.Length; i++)
             {
                 // RandomInt is given Count - 1 as its upper bound, so the bound is used as
                 // inclusive.
-                int randomButtonIndex = global::Utils.MathUtils.RandomInt(0, list.Count - 1);
-                AnswerButtonListener button = list[randomButtonIndex];
+                int randomButtonIndex = global::Utils.MathUtils.RandomInt(0, unassignedButtons.Count - 1);
+                AnswerButtonListener button = unassignedButtons[randomButtonIndex];
                 button.setButtonListener(this, answers[i], null);
                 // The button is named after the answer index, which keeps the answer identifiable
                 // after shuffling.
                 button.name = i + "";
-                list.Remove(button);
+                unassignedButtons.Remove(button);
 
             }
 
