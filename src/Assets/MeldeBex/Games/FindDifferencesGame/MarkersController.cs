@@ -61,26 +61,26 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 				markerActors[i].originalMarker.name = markerName;
 				markerActors[i].originalMarker.transform.parent = markersContainer.transform;
 				markerActors[i].originalMarkerCollider2D = markerActors[i].originalMarker.GetComponentInChildren<Collider2D>();
-				SpriteRenderer component = markerActors[i].originalMarker.GetComponent<SpriteRenderer>();
+				SpriteRenderer markerSpriteRenderer = markerActors[i].originalMarker.GetComponent<SpriteRenderer>();
 				// In the tutorial the markers stay hidden until the hand first moves one onto the
 				// image.
 				if (tweakValuesHereFindDifferencesGame.isIntegration)
 				{
-					component.enabled = false;
+					markerSpriteRenderer.enabled = false;
 				}
 				// The size is a fraction of the usable screen height. For example, 0.04 times a
 				// height of 10 gives 0.4 world units, and the sprite is scaled to that width and
 				// height.
 				markerRadiusInWorldCoordinates = markerRadius * CoordinatesOfElements.GetHeightofScreenWithoutBordersInWorldCoordinates();
-				component.transform.localScale = new Vector3(markerRadiusInWorldCoordinates / component.sprite.bounds.size.x, markerRadiusInWorldCoordinates / component.sprite.bounds.size.y, 1f);
+				markerSpriteRenderer.transform.localScale = new Vector3(markerRadiusInWorldCoordinates / markerSpriteRenderer.sprite.bounds.size.x, markerRadiusInWorldCoordinates / markerSpriteRenderer.sprite.bounds.size.y, 1f);
 				// This centres the row on x = 0 with 1.5 radii between markers. With 5 markers, i
 				// = 0..4 maps to offsets -2..2 times 1.5 radii.
-				markerActors[i].originalMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * ((float)i - ((float)amountOfMarkers - 1f) / 2f), -CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
+				markerActors[i].originalMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * (i - (amountOfMarkers - 1f) / 2f), -CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
 				// The twin is cloned after scaling so that it inherits the same size. It starts
 				// inactive and is shown only once the marker is first grabbed.
 				markerActors[i].twinMarker = Instantiate(markerActors[i].originalMarker);
 				markerActors[i].twinMarker.name = markerName;
-				markerActors[i].twinMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * ((float)i - ((float)amountOfMarkers - 1f) / 2f), CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
+				markerActors[i].twinMarker.transform.position = new Vector2(markerRadiusInWorldCoordinates * 1.5f * (i - (amountOfMarkers - 1f) / 2f), CoordinatesOfElements.GetTopOrBottomTextOffsetYInWorldCoordinates(tweakValuesHereFindDifferencesGame.normalTexture));
 				markerActors[i].twinMarker.transform.parent = markersContainer.transform;
 				markerActors[i].twinMarker.SetActive(false);
 				RandomizeAngle(markerActors[i].originalMarker.transform);
@@ -100,47 +100,44 @@ namespace Assets.MeldeBex.Games.FindDifferencesGame
 		internal MarkerActor WhichMarkerWasTouched(Vector2 mousePositionInWorldCoordinatesWithAbsoluteYAxis)
 		{
 			touchDownedMarkersOnAdvertisementImage.Clear();
-			MarkerActor[] array = markerActors;
-			foreach (MarkerActor markerActor in array)
+			foreach (MarkerActor markerActor in markerActors)
 			{
 				markerActor.originalMarkerCollider2D.enabled = true;
 			}
-			Collider2D[] array2 = Physics2D.OverlapPointAll(mousePositionInWorldCoordinatesWithAbsoluteYAxis);
-			array = markerActors;
-			foreach (MarkerActor markerActor2 in array)
+			Collider2D[] touchedColliders = Physics2D.OverlapPointAll(mousePositionInWorldCoordinatesWithAbsoluteYAxis);
+			foreach (MarkerActor markerActor in markerActors)
 			{
-				markerActor2.originalMarkerCollider2D.enabled = false;
+				markerActor.originalMarkerCollider2D.enabled = false;
 			}
-			if (array2.Length > 0)
+			if (touchedColliders.Length > 0)
 			{
-				MarkerActor[] array3 = markerActors;
-				foreach (MarkerActor markerActor3 in array3)
+				foreach (MarkerActor markerActor in markerActors)
 				{
-					foreach (Collider2D x in array2)
+					foreach (Collider2D touchedCollider in touchedColliders)
 					{
-						if (markerActor3.originalMarkerCollider2D == x)
+						if (markerActor.originalMarkerCollider2D == touchedCollider)
 						{
-							touchDownedMarkersOnAdvertisementImage.Add(markerActor3);
+							touchDownedMarkersOnAdvertisementImage.Add(markerActor);
 						}
 					}
 				}
 				if (touchDownedMarkersOnAdvertisementImage.Count > 0)
 				{
-					MarkerActor result = null;
+					MarkerActor nearestMarker = null;
 					// Any real distance on screen is below this start value, so the first hit
 					// always wins at first.
-					float num = 1000f;
+					float smallestDistance = 1000f;
 					{
-						foreach (MarkerActor item in touchDownedMarkersOnAdvertisementImage)
+						foreach (MarkerActor touchedMarker in touchDownedMarkersOnAdvertisementImage)
 						{
-							float num2 = Vector2.Distance(item.originalMarker.transform.position, mousePositionInWorldCoordinatesWithAbsoluteYAxis);
-							if (num2 < num)
+							float distance = Vector2.Distance(touchedMarker.originalMarker.transform.position, mousePositionInWorldCoordinatesWithAbsoluteYAxis);
+							if (distance < smallestDistance)
 							{
-								num = num2;
-								result = item;
+								smallestDistance = distance;
+								nearestMarker = touchedMarker;
 							}
 						}
-						return result;
+						return nearestMarker;
 					}
 				}
 				return MoveNewMarkerOverImage();
