@@ -35,16 +35,16 @@ namespace Assets.MeldeBex.Games
 
 		internal void SetPositioningGameAnswer(List<Vector2> markers, int correctPositions)
 		{
-			List<AnsweredPosition> list = new List<AnsweredPosition>();
+			List<AnsweredPosition> answeredPositions = new List<AnsweredPosition>();
 			PositioningGameAnswer positioningGameAnswer = new PositioningGameAnswer();
 			foreach (Vector2 marker in markers)
 			{
 				AnsweredPosition answeredPosition = new AnsweredPosition();
 				answeredPosition.x = marker.x;
 				answeredPosition.y = marker.y;
-				list.Add(answeredPosition);
+				answeredPositions.Add(answeredPosition);
 			}
-			positioningGameAnswer.differences = list;
+			positioningGameAnswer.differences = answeredPositions;
 			SetAnswer(positioningGameAnswer);
 			// Success means at least four correct positions.
 			SetSuccessful(correctPositions >= 4);
@@ -54,32 +54,32 @@ namespace Assets.MeldeBex.Games
 		{
 			// This skips the first and last wheel. Only the indices 1 to Length-2 are reported and
 			// scored.
-			string text = coordinatesOfWheels[1].ToString(CultureInfo.InvariantCulture);
+			string offsets = coordinatesOfWheels[1].ToString(CultureInfo.InvariantCulture);
 			for (int i = 2; i < coordinatesOfWheels.Length - 1; i++)
 			{
-				text = text + "," + coordinatesOfWheels[i].ToString(CultureInfo.InvariantCulture);
+				offsets = offsets + "," + coordinatesOfWheels[i].ToString(CultureInfo.InvariantCulture);
 			}
 			AlignmentGameAnswer alignmentGameAnswer = new AlignmentGameAnswer();
-			alignmentGameAnswer.offsets = text;
+			alignmentGameAnswer.offsets = offsets;
 			SetAnswer(alignmentGameAnswer);
 			if (!wasSomeRollNotStopped)
 			{
-				float num = 0f;
+				float deviation = 0f;
 				for (int j = 1; j < coordinatesOfWheels.Length - 1; j++)
 				{
-					float num2 = coordinatesOfWheels[j];
+					float offset = coordinatesOfWheels[j];
 					// An offset in 0..1 is scored by its distance to the nearer end and doubled.
 					// For example, 0.1 and 0.9 both give 0.2.
-					if (num2 < 0.5f)
+					if (offset < 0.5f)
 					{
-						num += num2 * 2f;
+						deviation += offset * 2f;
 					}
 					else
 					{
-						num += (1f - num2) * 2f;
+						deviation += (1f - offset) * 2f;
 					}
 				}
-				SetSuccessful(num < 0.2f);
+				SetSuccessful(deviation < 0.2f);
 			}
 			else
 			{
@@ -89,8 +89,8 @@ namespace Assets.MeldeBex.Games
 
 		internal void SetOrderingGameAnswer(Assets.MeldeBex.Games.SwapGame.BlockActor[,] blockActors)
 		{
-			int[] array = new int[blockActors.Length];
-			int num = 0;
+			int[] orders = new int[blockActors.Length];
+			int misplacedBlocks = 0;
 			for (int i = 0; i < blockActors.GetLength(0); i++)
 			{
 				for (int j = 0; j < blockActors.GetLength(1); j++)
@@ -98,21 +98,21 @@ namespace Assets.MeldeBex.Games
 					global::Utils.IntVector2 correctIndex = blockActors[i, j].GetCorrectIndex();
 					// A row-major index, with x + y*width, where the width is taken from the first
 					// dimension.
-					int num2 = correctIndex.y * blockActors.GetLength(0) + correctIndex.x;
+					int correctPosition = correctIndex.y * blockActors.GetLength(0) + correctIndex.x;
 					global::Utils.IntVector2 currentIndex = blockActors[i, j].GetCurrentIndex();
-					int num3 = currentIndex.y * blockActors.GetLength(0) + currentIndex.x;
-					array[num3] = num2;
-					if (num3 != num2)
+					int currentPosition = currentIndex.y * blockActors.GetLength(0) + currentIndex.x;
+					orders[currentPosition] = correctPosition;
+					if (currentPosition != correctPosition)
 					{
-						num++;
+						misplacedBlocks++;
 					}
 				}
 			}
 			OrderingGameAnswer orderingGameAnswer = new OrderingGameAnswer();
-			orderingGameAnswer.orders = IntArrayToString(array);
+			orderingGameAnswer.orders = IntArrayToString(orders);
 			SetAnswer(orderingGameAnswer);
 			// Success allows at most two blocks out of place.
-			SetSuccessful(num <= 2);
+			SetSuccessful(misplacedBlocks <= 2);
 		}
 
 		internal void SetSelectingGameAnswers(int[] order, int[] tries)
@@ -121,7 +121,7 @@ namespace Assets.MeldeBex.Games
 			selectingGameAnswer.order = IntArrayToString(order);
 			selectingGameAnswer.tries = IntArrayToString(tries);
 			SetAnswer(selectingGameAnswer);
-			int num = 0;
+			int penalty = 0;
 			for (int i = 0; i < order.Length; i++)
 			{
 				logger.Debug("order[" + i + "]: " + order[i] + "tries[" + i + "]: " + tries[i]);
@@ -129,14 +129,14 @@ namespace Assets.MeldeBex.Games
 				// on top of it.
 				if (tries[i] == -1)
 				{
-					num = 10;
+					penalty = 10;
 				}
 				if (tries[i] != 1)
 				{
-					num += tries[i] - 1;
+					penalty += tries[i] - 1;
 				}
 			}
-			SetSuccessful(num <= 1);
+			SetSuccessful(penalty <= 1);
 		}
 
 		internal void SetPairingGameAnswer(int amountOfPairs, int failedAttempts, string pairsString, int totalAttempts)
@@ -155,12 +155,12 @@ namespace Assets.MeldeBex.Games
 		/// </summary>
 		private string IntArrayToString(int[] array)
 		{
-			string text = array[0].ToString();
+			string joined = array[0].ToString();
 			for (int i = 1; i < array.Length; i++)
 			{
-				text = text + "," + array[i].ToString();
+				joined = joined + "," + array[i].ToString();
 			}
-			return text;
+			return joined;
 		}
 	}
 }
