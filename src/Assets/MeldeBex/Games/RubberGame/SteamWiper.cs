@@ -275,14 +275,14 @@ namespace Assets.MeldeBex.Games.RubberGame
             float y1 = textureCoordinates.y;
 
             Vector2 previousCoordinates = WorldToTextureCoordinate(previousFrameMousePosition);
-            float xDiff = previousCoordinates.x;
-            float yDiff = previousCoordinates.y;
+            float previousX = previousCoordinates.x;
+            float previousY = previousCoordinates.y;
 
             DrawCircle((int)x1, (int)y1);
 
             // This is the distance in mask pixels since the last frame. Under 2 pixels the circle
             // alone covers the gap, and the previous position is left unchanged on purpose.
-            int length = (int)Mathf.Ceil(Mathf.Sqrt((x1 - xDiff) * (x1 - xDiff) + (y1 - yDiff) * (y1 - yDiff)));
+            int length = (int)Mathf.Ceil(Mathf.Sqrt((x1 - previousX) * (x1 - previousX) + (y1 - previousY) * (y1 - previousY)));
 
             if (length < 2)
             {
@@ -291,8 +291,8 @@ namespace Assets.MeldeBex.Games.RubberGame
 
             // The angle runs from the current point toward the previous one, and its sign comes
             // from the y direction, because Acos alone only covers 0 to pi.
-            float angle = Mathf.Acos((xDiff - x1) / length);
-            if (y1 > yDiff)
+            float angle = Mathf.Acos((previousX - x1) / length);
+            if (y1 > previousY)
             {
                 angle *= -1;
             }
@@ -433,12 +433,12 @@ namespace Assets.MeldeBex.Games.RubberGame
             {
                 return IntVector2AtHeightY(b, a, y);
             }
-            int xCam = a.y - b.y;
-            int xClose = a.x - b.x;
+            int deltaY = a.y - b.y;
+            int deltaX = a.x - b.x;
             float m;
-            if (xCam != 0)
+            if (deltaY != 0)
             {
-                m = (float)xClose / (float)xCam;
+                m = (float)deltaX / (float)deltaY;
             }
             else
             {
