@@ -3,6 +3,7 @@ using com.jalvaria.core.entities.game;
 using com.jalvaria.core.entities.match;
 using System.Collections.Generic;
 using System.Globalization;
+using Utils;
 using UnityEngine;
 
 namespace Assets.MeldeBex.Games
@@ -95,11 +96,11 @@ namespace Assets.MeldeBex.Games
 			{
 				for (int j = 0; j < blockActors.GetLength(1); j++)
 				{
-					global::Utils.IntVector2 correctIndex = blockActors[i, j].GetCorrectIndex();
+					IntVector2 correctIndex = blockActors[i, j].GetCorrectIndex();
 					// A row-major index, with x + y*width, where the width is taken from the first
 					// dimension.
 					int correctPosition = correctIndex.y * blockActors.GetLength(0) + correctIndex.x;
-					global::Utils.IntVector2 currentIndex = blockActors[i, j].GetCurrentIndex();
+					IntVector2 currentIndex = blockActors[i, j].GetCurrentIndex();
 					int currentPosition = currentIndex.y * blockActors.GetLength(0) + currentIndex.x;
 					orders[currentPosition] = correctPosition;
 					if (currentPosition != correctPosition)

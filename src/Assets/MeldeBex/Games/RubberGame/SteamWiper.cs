@@ -316,15 +316,15 @@ namespace Assets.MeldeBex.Games.RubberGame
         **/
         private void DrawLine(int radius, int lengthOfLine, float x1, float y1, float angle, float cosAngle, float sinAngle)
         {
-            global::Utils.IntVector2[] points = new global::Utils.IntVector2[4];
-            points[0] = new global::Utils.IntVector2((int)(x1 - radius * sinAngle), (int)(y1 + radius * cosAngle));
-            points[1] = new global::Utils.IntVector2((int)(x1 + radius * sinAngle), (int)(y1 - radius * cosAngle));
+            IntVector2[] points = new IntVector2[4];
+            points[0] = new IntVector2((int)(x1 - radius * sinAngle), (int)(y1 + radius * cosAngle));
+            points[1] = new IntVector2((int)(x1 + radius * sinAngle), (int)(y1 - radius * cosAngle));
 
             float x2 = x1 + cosAngle * lengthOfLine;
             float y2 = y1 + sinAngle * lengthOfLine;
 
-            points[2] = new global::Utils.IntVector2((int)(x2 + radius * sinAngle), (int)(y2 - radius * cosAngle));
-            points[3] = new global::Utils.IntVector2((int)(x2 - radius * sinAngle), (int)(y2 + radius * cosAngle));
+            points[2] = new IntVector2((int)(x2 + radius * sinAngle), (int)(y2 - radius * cosAngle));
+            points[3] = new IntVector2((int)(x2 - radius * sinAngle), (int)(y2 + radius * cosAngle));
 
             //find most left point
             int indexOfA = 0;
@@ -351,21 +351,21 @@ namespace Assets.MeldeBex.Games.RubberGame
             // The rectangle is split into three horizontal bands, a top triangle, a middle piece
             // and a bottom triangle. Each band is stored as leftTop, leftBottom, rightTop and
             // rightBottom.
-            global::Utils.IntVector2[,] triangles = new global::Utils.IntVector2[3, 4];
+            IntVector2[,] triangles = new IntVector2[3, 4];
             triangles[0, 0] = points[indexOfA];
             triangles[0, 2] = points[indexOfA];
-            global::Utils.IntVector2 A = points[indexOfA];
-            global::Utils.IntVector2 Z = points[GetNextIndex(indexOfA, true)];
-            global::Utils.IntVector2 Y = points[GetNextIndex(indexOfA, false)];
+            IntVector2 A = points[indexOfA];
+            IntVector2 Z = points[GetNextIndex(indexOfA, true)];
+            IntVector2 Y = points[GetNextIndex(indexOfA, false)];
 
             if (Y.x < Z.x)
             {
-                global::Utils.IntVector2 v = Z;
+                IntVector2 v = Z;
                 Z = Y;
                 Y = v;
             }
 
-            global::Utils.IntVector2 X = points[GetNextIndex(GetNextIndex(indexOfA, true), true)];
+            IntVector2 X = points[GetNextIndex(GetNextIndex(indexOfA, true), true)];
 
             // Ax = top | Ay = left
             if (Z.y > Y.y)
@@ -419,13 +419,13 @@ namespace Assets.MeldeBex.Games.RubberGame
             }
         }
 
-        private void ColumnsAtHeightY(global::Utils.IntVector2 leftTop, global::Utils.IntVector2 leftBottom, global::Utils.IntVector2 rightTop, global::Utils.IntVector2 rightBottom, int y, out int start, out int width)
+        private void ColumnsAtHeightY(IntVector2 leftTop, IntVector2 leftBottom, IntVector2 rightTop, IntVector2 rightBottom, int y, out int start, out int width)
         {
             start = IntVector2AtHeightY(leftTop, leftBottom, y).x;
             width = IntVector2AtHeightY(rightTop, rightBottom, y).x - start;
         }
 
-        private global::Utils.IntVector2 IntVector2AtHeightY(global::Utils.IntVector2 a, global::Utils.IntVector2 b, int y)
+        private IntVector2 IntVector2AtHeightY(IntVector2 a, IntVector2 b, int y)
         {
             // The points are ordered so that a has the larger y. A horizontal edge uses a slope of
             // 0 and so returns b.x.
@@ -445,7 +445,7 @@ namespace Assets.MeldeBex.Games.RubberGame
                 m = 0;
             }
             int newX = b.x + (int)(m * (y - b.y));
-            return new global::Utils.IntVector2(newX, y);
+            return new IntVector2(newX, y);
         }
 
         /**
@@ -505,7 +505,7 @@ namespace Assets.MeldeBex.Games.RubberGame
 
         private void PlayRandomSound()
         {
-            soundService.PlaySoundEffect(this.swipeSounds[global::Utils.MathUtils.RandomInt(0, this.swipeSounds.Length - 1)]);
+            soundService.PlaySoundEffect(this.swipeSounds[MathUtils.RandomInt(0, this.swipeSounds.Length - 1)]);
         }
 
         /// <summary>

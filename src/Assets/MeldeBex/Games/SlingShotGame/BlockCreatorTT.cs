@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 using Assets.MeldeBex.QuadResizing;
+using Utils;
 
 namespace Assets.MeldeBex.Games.SlingShotGame
 {	
@@ -164,7 +165,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame
             }
             // Picks which strip and top slot the guide line joins. Both bounds are passed as
             // inclusive indexes.
-            int indexRandomCreated = global::Utils.MathUtils.RandomInt(0, listOfBlockActors.Count-1);
+            int indexRandomCreated = MathUtils.RandomInt(0, listOfBlockActors.Count-1);
 
             float workingScaleX = originalScale.x / blocksInX * scalingFactorOfBlocks;
             float workingScaleY = originalScale.y * scalingFactorOfBlocks;

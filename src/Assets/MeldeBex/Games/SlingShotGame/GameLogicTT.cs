@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.MeldeBex.Utils;
 using Assets.MeldeBex.Games.Integration;
 using Assets.MeldeBex.Games.Integration.SlingShotGame;
+using Utils;
 
 namespace Assets.MeldeBex.Games.SlingShotGame
 {
@@ -134,7 +135,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame
 				}
 				else if (remainingIndexes.Count > 1) {
                     do {
-                        randomIndexBeingMoved = remainingIndexes[global::Utils.MathUtils.RandomInt(0,remainingIndexes.Count - 1)];
+                        randomIndexBeingMoved = remainingIndexes[MathUtils.RandomInt(0,remainingIndexes.Count - 1)];
                     } while(blockActors[i].GetCorrectIndex() == randomIndexBeingMoved);
                 }
                 else {
@@ -198,7 +199,7 @@ namespace Assets.MeldeBex.Games.SlingShotGame
 						randomIndexNow = blockActors.Length - 1;
 					}
 					else {
-						randomIndexNow = global::Utils.MathUtils.RandomInt(0,remainingIndexes.Count - 1);
+						randomIndexNow = MathUtils.RandomInt(0,remainingIndexes.Count - 1);
 					}
 					order[i] = remainingIndexes[randomIndexNow];
                     remainingIndexes.RemoveAt(randomIndexNow);
