@@ -244,7 +244,7 @@ namespace Assets.MeldeBex.Games {
             GameObject.FindGameObjectWithTag("MainMenuObject").GetComponent<MainMenuController>().SetMainMenuComponentsActiveForGames(false);
 
             GameObject canvasManagerGameObject = GameObject.FindGameObjectWithTag("CanvasManager");
-            CanvasManager canvasManager = (CanvasManager)canvasManagerGameObject.GetComponent<CanvasManager>();
+            CanvasManager canvasManager = canvasManagerGameObject.GetComponent<CanvasManager>();
 
             canvasManager.GetComponent<Canvas>().worldCamera = Camera.main;
 

@@ -20,7 +20,7 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
             float widthToHeightRatio = 16f / 9f;
             // Works out to 5 * (9/16) * width / height, which is 5 only on a 16:9 screen; the
             // halos are placed at plus and minus this value.
-            float halfHeightOfCamera = 5 / ((float)(widthToHeightRatio) / Screen.width * (float)Screen.height);
+            float halfHeightOfCamera = 5 / (widthToHeightRatio / Screen.width * Screen.height);
             for (int i = 0; i < numberOfRolls; i++)
             {
                 for (int j = 0; j <= 1; j++)
