@@ -287,9 +287,9 @@ namespace Assets.MeldeBex.Games {
             // Marks the quest's game as played when the loader starts, before the game is
             // finished.
             if(questType != null) {
-                Dictionary<QuestType, QuestActor> dictionary = Assets.MeldeBex.Application.ApplicationHandler.GetJalvariaApplication().subGamesInQuests;
+                Dictionary<QuestType, QuestActor> subGamesInQuests = Assets.MeldeBex.Application.ApplicationHandler.GetJalvariaApplication().subGamesInQuests;
 
-                dictionary[((QuestType)questType)].SetGameWasPlayed(true);
+                subGamesInQuests[((QuestType)questType)].SetGameWasPlayed(true);
             }
         }
 
