@@ -35,8 +35,7 @@ namespace Assets.MeldeBex.Games
             GameObject go = GameObject.Find("IntegrationController");
             if (go != null)
             {
-                IntegrationController integrationController = go.GetComponent<IntegrationController>();
-                return integrationController;
+                return go.GetComponent<IntegrationController>();
             }
             return null;
         }
