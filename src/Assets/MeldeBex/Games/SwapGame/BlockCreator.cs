@@ -125,7 +125,7 @@ namespace Assets.MeldeBex.Games.SwapGame
                 }
             }
 
-            int ex = 0, ey = 0;
+            int anchorX = 0, anchorY = 0;
             IntVector2[] indexesOfConnectedBlocks = new IntVector2[tweakValuesHereSwapGame.amountOfConnectedBlocks];
             BlockActor[] tempConnectedBlocks = new BlockActor[tweakValuesHereSwapGame.amountOfConnectedBlocks];
             if (tweakValuesHereSwapGame.IsBoostActive)
@@ -136,18 +136,18 @@ namespace Assets.MeldeBex.Games.SwapGame
 
                 bool gotTheRandomIndex = false;
                 // Retries random anchors until the whole chain, shifted so that its first block
-                // lands on (ex, ey), lies inside the grid. This terminates because the chain's
-                // original position always fits.
+                // lands on (anchorX, anchorY), lies inside the grid. This terminates because the
+                // chain's original position always fits.
                 while (!gotTheRandomIndex)
                 {
-                    ex = MathUtils.RandomInt(0, blocksInX - 1);
-                    ey = MathUtils.RandomInt(0, blocksInY - 1);
+                    anchorX = MathUtils.RandomInt(0, blocksInX - 1);
+                    anchorY = MathUtils.RandomInt(0, blocksInY - 1);
 
                     bool fitsInTheBoard = true;
 
                     for (int i = 0; i < connectedBlockIndexes.Length; i++)
                     {
-                        indexesOfConnectedBlocks[i] = GetIndexOfConnectedBlocks(i, ex, ey);
+                        indexesOfConnectedBlocks[i] = GetIndexOfConnectedBlocks(i, anchorX, anchorY);
 
                         if (indexesOfConnectedBlocks[i].x < 0
                             || indexesOfConnectedBlocks[i].x > blocksInX - 1
@@ -185,7 +185,7 @@ namespace Assets.MeldeBex.Games.SwapGame
             {
                 for (int i = 0; i < connectedBlockIndexes.Length; i++)
                 {
-                    indexesOfConnectedBlocks[i] = GetIndexOfConnectedBlocks(i, ex, ey);
+                    indexesOfConnectedBlocks[i] = GetIndexOfConnectedBlocks(i, anchorX, anchorY);
 
                     SetBlockActorAtPosition(tempConnectedBlocks[i], indexesOfConnectedBlocks[i].x, indexesOfConnectedBlocks[i].y);
                     // Marks the cell as taken so that the shuffle loop leaves it alone.
