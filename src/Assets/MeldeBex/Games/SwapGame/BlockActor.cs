@@ -172,8 +172,8 @@ namespace Assets.MeldeBex.Games.SwapGame {
         /// The index is updated only if the game logic accepts the swap into the target cell.
         /// </summary>
         private void SwapPosition() {
-            bool test = gameLogic.InvadeBlockPosition(this, this.closestIndexX, this.closestIndexY, this.index.x, this.index.y);
-            if (test) {
+            bool isSwapAccepted = gameLogic.InvadeBlockPosition(this, this.closestIndexX, this.closestIndexY, this.index.x, this.index.y);
+            if (isSwapAccepted) {
                 this.index.x = this.closestIndexX;
                 this.index.y = this.closestIndexY;
                 GoToPosition();

@@ -126,18 +126,18 @@ namespace Assets.MeldeBex.Games.SwapGame
         /// </summary>
         public int CalculateScores()
         {
-            int startValue = tweakValuesHereSwapGame.startPoints;
+            int score = tweakValuesHereSwapGame.startPoints;
 
             foreach (var blockActor in blockActors)
             {
                 if (blockActor.IsInCorrectIndex())
                 {
-                    startValue += tweakValuesHereSwapGame.pointsPerTile;
+                    score += tweakValuesHereSwapGame.pointsPerTile;
                 }
             }
-            startValue = Mathf.Clamp(startValue, 0, 100);
-            logger.Debug("Score: " + startValue);
-            return startValue;
+            score = Mathf.Clamp(score, 0, 100);
+            logger.Debug("Score: " + score);
+            return score;
         }
 
         /// <summary>
