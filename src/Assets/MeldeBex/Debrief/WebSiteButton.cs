@@ -17,8 +17,8 @@ namespace Assets.MeldeBex.Debrief
 
         public void WebsiteButtonWasPressed()
         {
-            CanvasManager cm = GameObject.FindGameObjectWithTag("CanvasManager").GetComponent<CanvasManager>();
-            if (cm.GetActiveFullScreenDialogueObject() == null)
+            CanvasManager canvasManager = GameObject.FindGameObjectWithTag("CanvasManager").GetComponent<CanvasManager>();
+            if (canvasManager.GetActiveFullScreenDialogueObject() == null)
             {
                 GameObject.Find("LandscapeCanvas").GetComponent<SoundSystem>().PlaySoundEffect("button");
 
@@ -30,8 +30,8 @@ namespace Assets.MeldeBex.Debrief
         void OnMouseUp()
         {
             // Taps are ignored while any Tutorial-tagged object exists.
-            GameObject check = GameObject.FindGameObjectWithTag("Tutorial");
-            if (check == null)
+            GameObject tutorialObject = GameObject.FindGameObjectWithTag("Tutorial");
+            if (tutorialObject == null)
             {
                 WebsiteButtonWasPressed();
             }
