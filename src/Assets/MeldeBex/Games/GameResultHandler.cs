@@ -88,7 +88,7 @@ namespace Assets.MeldeBex.Games
 			}
 		}
 
-		internal void SetOrderingGameAnswer(Assets.MeldeBex.Games.SwapGame.BlockActor[,] blockActors)
+		internal void SetOrderingGameAnswer(SwapGame.BlockActor[,] blockActors)
 		{
 			int[] orders = new int[blockActors.Length];
 			int misplacedBlocks = 0;
