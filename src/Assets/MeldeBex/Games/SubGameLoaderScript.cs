@@ -244,7 +244,7 @@ namespace Assets.MeldeBex.Games {
             GameObject.FindGameObjectWithTag("MainMenuObject").GetComponent<MainMenuController>().SetMainMenuComponentsActiveForGames(false);
 
             GameObject canvasManagerGameObject = GameObject.FindGameObjectWithTag("CanvasManager");
-            CanvasManager canvasManager = (CanvasManager)canvasManagerGameObject.GetComponent<CanvasManager>();
+            CanvasManager canvasManager = canvasManagerGameObject.GetComponent<CanvasManager>();
 
             canvasManager.GetComponent<Canvas>().worldCamera = Camera.main;
 
@@ -287,9 +287,9 @@ namespace Assets.MeldeBex.Games {
             // Marks the quest's game as played when the loader starts, before the game is
             // finished.
             if(questType != null) {
-                Dictionary<QuestType, QuestActor> dictionary = Assets.MeldeBex.Application.ApplicationHandler.GetJalvariaApplication().subGamesInQuests;
+                Dictionary<QuestType, QuestActor> subGamesInQuests = Assets.MeldeBex.Application.ApplicationHandler.GetJalvariaApplication().subGamesInQuests;
 
-                dictionary[((QuestType)questType)].SetGameWasPlayed(true);
+                subGamesInQuests[((QuestType)questType)].SetGameWasPlayed(true);
             }
         }
 
