@@ -130,10 +130,10 @@ public class LoginScript : MonoBehaviour {
         {
             saltFromServer = saltResponse.salt;
             //Starts the encryption in a worker thread, because it's pretty slow
-            Thread enryptThread = new Thread(new ParameterizedThreadStart(EncryptPassword));
+            Thread encryptThread = new Thread(new ParameterizedThreadStart(EncryptPassword));
             // pw is passed as the thread argument, so a later press that changes the field does
             // not alter this hash.
-            enryptThread.Start(pw);
+            encryptThread.Start(pw);
 
         }, delegate (RestExceptionResponseBody restExceptionResponseBody)
         {
