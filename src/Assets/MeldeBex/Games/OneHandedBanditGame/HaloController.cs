@@ -25,7 +25,7 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
             {
                 for (int j = 0; j <= 1; j++)
                 {
-                    GameObject halo = (GameObject)Instantiate(haloPrefab);
+                    GameObject halo = Instantiate(haloPrefab);
                     // Slots 2i and 2i+1 hold the top and bottom halo of reel i; SetActiveHalos
                     // depends on this layout.
                     halos[i * 2 + j] = halo;

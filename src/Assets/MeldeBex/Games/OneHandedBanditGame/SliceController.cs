@@ -113,7 +113,7 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
             for (int i = 0; i < sliceActors.Length; i++)
             {
                 sliceActors[i] = new SliceActor();
-                sliceActors[i].spriteGameObject = (GameObject)Instantiate(spritePrefab);
+                sliceActors[i].spriteGameObject = Instantiate(spritePrefab);
                 Vector2 firstPositionOfTextureOffset;
                 Vector2 textureScale;
                 if (i == 0)
@@ -137,7 +137,7 @@ namespace Assets.MeldeBex.Games.OneHandedBanditGame
                 {
                     // The twin is cloned after Initialize, so it carries the same scale and
                     // material settings.
-                    sliceActors[i].spriteGameObjectTwin = (GameObject)Instantiate(sliceActors[i].spriteGameObject);
+                    sliceActors[i].spriteGameObjectTwin = Instantiate(sliceActors[i].spriteGameObject);
                     sliceActors[i].spriteGameObjectTwin.transform.SetParent(spriteContainer);
                 }
             }
