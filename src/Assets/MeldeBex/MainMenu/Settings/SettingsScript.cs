@@ -107,14 +107,7 @@ namespace Assets.MeldeBex.MainMenu.Settings
 							CanvasManager.ReturnToStandardUI();
 							// The settings as sent are stored, so toggles made while waiting
 							// differ from them and go with the next Save.
-							if (jalvariaApplication.appSettings == null)
-							{
-								jalvariaApplication.appSettings = new AppSettings();
-							}
-							jalvariaApplication.appSettings.sounds = action.appSettings.sounds;
-							jalvariaApplication.appSettings.music = action.appSettings.music;
-							jalvariaApplication.appSettings.notifications = action.appSettings.notifications;
-							jalvariaApplication.appSettings.newsletters = action.appSettings.newsletters;
+							jalvariaApplication.appSettings = action.appSettings;
 							// Persisted locally so the confirmed settings survive a restart.
 							ApplicationHandler.SaveJalvariaApplicationToHardDisk();
 						}
