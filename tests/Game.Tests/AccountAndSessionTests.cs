@@ -48,16 +48,6 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", null);
         }
 
-        private static GameObject Panel(string name, FullScreenPanels panelName, bool fullScreen = true)
-        {
-            GameObject panel = new GameObject(name);
-            PanelPropertiesScript properties = panel.AddComponent<PanelPropertiesScript>();
-            properties.panelName = panelName;
-            properties.isFullScreen = fullScreen;
-            panel.SetActive(false);
-            return panel;
-        }
-
         /// <summary>The started main menu that the scripts look up: the immortal object, the canvas
         /// with its dialogues, the scrolling manager (its loading script already done) and the
         /// fullscreen dialogues' listener; and a session of the player on the server.</summary>
@@ -71,12 +61,12 @@ namespace Game.Tests
             canvasObject.AddComponent<SoundSystem>();
             canvasObject.AddComponent<CanvasGroup>();
             canvas = canvasObject.AddComponent<CanvasManager>();
-            canvas.standardUIPanel = Panel("StandardUI", FullScreenPanels.Unknown, false);
+            canvas.standardUIPanel = MenuWorld.Panel(FullScreenPanels.Unknown, false);
             canvas.standardUIPanel.tag = "StandardUI";
             canvas.standardUIPanel.SetActive(true);
             foreach (FullScreenPanels name in new[] { FullScreenPanels.LoadingDialogue, FullScreenPanels.RaffleDialogue, FullScreenPanels.Profile, FullScreenPanels.PasswordRecoveredDialogue })
             {
-                GameObject panel = Panel(name.ToString(), name);
+                GameObject panel = MenuWorld.Panel(name);
                 new GameObject("Ok").AddComponent<Button>().transform.SetParent(panel.transform, false);
                 canvas.fullScreenPanels.Add(panel);
             }
@@ -107,11 +97,6 @@ namespace Game.Tests
             account.hashedPassword = BCrypt.Net.BCrypt.HashPassword(password);
             server.Store.MakeAccount(account, email, uname, LoginMethod.JALVARIA);
             return account;
-        }
-
-        private static T Field<T>(string name) where T : Component
-        {
-            return new GameObject(name).AddComponent<T>();
         }
 
         private static JalvariaApplication App => ApplicationHandler.GetJalvariaApplication();
@@ -228,10 +213,10 @@ namespace Game.Tests
         {
             Menu();
             RegistrationScript script = new GameObject("Registration").AddComponent<RegistrationScript>();
-            script.userNameField = Field<InputField>("UserName").gameObject;
-            script.emailField = Field<InputField>("Email").gameObject;
-            script.passwordField = Field<InputField>("Password").gameObject;
-            script.errorField = Field<Text>("Error").gameObject;
+            script.userNameField = MenuWorld.Field<InputField>("UserName").gameObject;
+            script.emailField = MenuWorld.Field<InputField>("Email").gameObject;
+            script.passwordField = MenuWorld.Field<InputField>("Password").gameObject;
+            script.errorField = MenuWorld.Field<Text>("Error").gameObject;
             script.userNameField.GetComponent<InputField>().text = "anna";
             script.emailField.GetComponent<InputField>().text = " Anna@Example.com ";
             script.passwordField.GetComponent<InputField>().text = "123";
@@ -257,9 +242,9 @@ namespace Game.Tests
             PlayerStore.PlayerData account = Account("bob@example.com", "bob", "secret1");
             Menu();
             LoginScript script = new GameObject("Login").AddComponent<LoginScript>();
-            script.emailField = Field<InputField>("Email");
-            script.passwordField = Field<InputField>("Password");
-            script.errorField = Field<Text>("Error");
+            script.emailField = MenuWorld.Field<InputField>("Email");
+            script.passwordField = MenuWorld.Field<InputField>("Password");
+            script.errorField = MenuWorld.Field<Text>("Error");
             script.emailField.text = "Bob@example.com";
             script.passwordField.text = "wrong-password";
 
@@ -288,7 +273,7 @@ namespace Game.Tests
                 Email = "carla@example.com", Birthday = "05/17/1990", Gender = "female"
             };
             FacebookLoginRegisterScript script = new GameObject("Facebook").AddComponent<FacebookLoginRegisterScript>();
-            script.errorText = Field<Text>("Error");
+            script.errorText = MenuWorld.Field<Text>("Error");
 
             script.LoginWithFacebook();
 
@@ -307,9 +292,9 @@ namespace Game.Tests
         {
             Menu();
             FacebookLoginRegisterScript script = new GameObject("Facebook").AddComponent<FacebookLoginRegisterScript>();
-            script.errorText = Field<Text>("Error");
-            script.email = Field<InputField>("Email");
-            script.userName = Field<InputField>("UserName");
+            script.errorText = MenuWorld.Field<Text>("Error");
+            script.email = MenuWorld.Field<InputField>("Email");
+            script.userName = MenuWorld.Field<InputField>("UserName");
 
             // Cancelled: no profile is asked for and no error shows.
             script.LoginWithFacebook();
@@ -342,8 +327,8 @@ namespace Game.Tests
             Account("dora@example.com", "dora", "secret1");
             Menu();
             PasswordForgottenScript script = new GameObject("PasswordForgotten").AddComponent<PasswordForgottenScript>();
-            script.emailForPasswordForgotten = Field<InputField>("Email");
-            script.errorText = Field<Text>("Error");
+            script.emailForPasswordForgotten = MenuWorld.Field<InputField>("Email");
+            script.errorText = MenuWorld.Field<Text>("Error");
             script.emailForPasswordForgotten.text = "nobody@example.com";
 
             script.OkButtonPressed();
@@ -368,15 +353,15 @@ namespace Game.Tests
             ProfileScript script = form.AddComponent<ProfileScript>();
             foreach (var field in typeof(ProfileScript).GetFields().Where(f => f.FieldType == typeof(InputField)))
             {
-                field.SetValue(script, Field<InputField>(field.Name));
+                field.SetValue(script, MenuWorld.Field<InputField>(field.Name));
             }
-            script.femaleButton = Field<Button>("Female");
-            script.maleButton = Field<Button>("Male");
-            script.errorText = Field<Text>("Error");
+            script.femaleButton = MenuWorld.Field<Button>("Female");
+            script.maleButton = MenuWorld.Field<Button>("Male");
+            script.errorText = MenuWorld.Field<Text>("Error");
             GameObject ages = new GameObject("Ages");
             ages.transform.SetParent(form.transform, false);
             AgeButtonsCollection collection = ages.AddComponent<AgeButtonsCollection>();
-            collection.ageButtons = Enumerable.Range(0, 6).Select(i => Field<Button>("Age" + i)).ToArray();
+            collection.ageButtons = Enumerable.Range(0, 6).Select(i => MenuWorld.Field<Button>("Age" + i)).ToArray();
             form.SetActive(true);
             Assert.Equal("eva@example.com", script.emailField.text);
 
@@ -409,13 +394,13 @@ namespace Game.Tests
             GameObject page = new GameObject("Settings");
             page.SetActive(false);
             SettingsScript script = page.AddComponent<SettingsScript>();
-            script.soundButton = Field<Button>("Sound");
+            script.soundButton = MenuWorld.Field<Button>("Sound");
             script.soundButton.gameObject.AddComponent<SoundButtonController>();
-            script.musicButton = Field<Button>("MusicSwitch");
+            script.musicButton = MenuWorld.Field<Button>("MusicSwitch");
             script.musicButton.gameObject.AddComponent<MusicButtonController>();
-            script.notificationsButton = Field<Button>("Notifications");
-            script.newsletterButton = Field<Button>("Newsletter");
-            script.tutorialButton = Field<Button>("Tutorial");
+            script.notificationsButton = MenuWorld.Field<Button>("Notifications");
+            script.newsletterButton = MenuWorld.Field<Button>("Newsletter");
+            script.tutorialButton = MenuWorld.Field<Button>("Tutorial");
             script.tutorialButton.transform.SetParent(new GameObject("TutorialRow").transform, false);
             foreach (Button button in new[] { script.notificationsButton, script.newsletterButton, script.tutorialButton })
             {
@@ -425,7 +410,7 @@ namespace Game.Tests
             {
                 button.gameObject.AddComponent<Image>();
             }
-            script.errorText = Field<Text>("Error");
+            script.errorText = MenuWorld.Field<Text>("Error");
             page.SetActive(true);
             Assert.True(Headless.RunUntil(() => source.isPlaying));
 

@@ -13,14 +13,6 @@ namespace Game.Tests
     /// <summary>The engine rules that the scripts rest on, seen through the scripts themselves.</summary>
     public class EngineRulesTests
     {
-        private static GameObject Panel(string name, FullScreenPanels panelName)
-        {
-            GameObject panel = new GameObject(name);
-            panel.AddComponent<PanelPropertiesScript>().panelName = panelName;
-            panel.SetActive(false);
-            return panel;
-        }
-
         // The scrolling manager that the canvas and the buttons look up by tag. Its own start (the
         // whole app start) is kept from running: only its fields and locks are used here.
         private static ScrollingManager Scroller()
@@ -60,7 +52,7 @@ namespace Game.Tests
                 ApplicationHandler.GetJalvariaApplication().sessionId = server.Store.OpenSession(server.Store.NewPlayer());
                 World.Tagged("ImmortalMonobehaviour").AddComponent<ImmortalMonoBehaviour>();
                 Scroller();
-                GameObject loading = Panel("LoadingDialogue", FullScreenPanels.LoadingDialogue);
+                GameObject loading = MenuWorld.Panel(FullScreenPanels.LoadingDialogue, false);
                 Canvas(loading);
                 GameObject popup = new GameObject("LoginPopup");
                 LoginScript login = popup.AddComponent<LoginScript>();
@@ -95,7 +87,7 @@ namespace Game.Tests
             World.Fresh();
             World.Tagged("MainCamera").AddComponent<Camera>();
             ScrollingManager scroller = Scroller();
-            GameObject retry = Panel("RetryDialogue", FullScreenPanels.RetryDialogue);
+            GameObject retry = MenuWorld.Panel(FullScreenPanels.RetryDialogue, false);
             CanvasManager canvas = Canvas(retry);
             scroller.canvasManager = canvas;
             GameObject faq = new GameObject("FAQ");
@@ -154,8 +146,8 @@ namespace Game.Tests
         {
             World.Fresh();
             Scroller();
-            GameObject settings = Panel("Settings", FullScreenPanels.Settings);
-            GameObject standard = Panel("StandardUI", FullScreenPanels.Unknown);
+            GameObject settings = MenuWorld.Panel(FullScreenPanels.Settings, false);
+            GameObject standard = MenuWorld.Panel(FullScreenPanels.Unknown, false);
             CanvasManager canvas = Canvas(settings);
             canvas.standardUIPanel = standard;
             Headless.Frame();

@@ -8,11 +8,6 @@ namespace Game.Tests
     /// <summary>The login and registration forms refuse bad input with the text of its id.</summary>
     public class InputChecksTests
     {
-        private static T Field<T>(string name) where T : Component
-        {
-            return new GameObject(name).AddComponent<T>();
-        }
-
         // The text of the id, which the texts file must have.
         private static string Shown(string id)
         {
@@ -27,9 +22,9 @@ namespace Game.Tests
             World.Fresh();
             World.Tagged("CanvasManager").AddComponent<SoundSystem>();
             LoginScript login = new GameObject("LoginPopup").AddComponent<LoginScript>();
-            login.emailField = Field<InputField>("Email");
-            login.passwordField = Field<InputField>("Password");
-            login.errorField = Field<Text>("Error");
+            login.emailField = MenuWorld.Field<InputField>("Email");
+            login.passwordField = MenuWorld.Field<InputField>("Password");
+            login.errorField = MenuWorld.Field<Text>("Error");
 
             login.emailField.text = "player.example.org";
             login.passwordField.text = "secret1";
@@ -51,10 +46,10 @@ namespace Game.Tests
         {
             World.Fresh();
             RegistrationScript registration = new GameObject("RegistrationPopup").AddComponent<RegistrationScript>();
-            InputField email = Field<InputField>("Email");
-            InputField password = Field<InputField>("Password");
-            InputField userName = Field<InputField>("UserName");
-            Text error = Field<Text>("Error");
+            InputField email = MenuWorld.Field<InputField>("Email");
+            InputField password = MenuWorld.Field<InputField>("Password");
+            InputField userName = MenuWorld.Field<InputField>("UserName");
+            Text error = MenuWorld.Field<Text>("Error");
             registration.emailField = email.gameObject;
             registration.passwordField = password.gameObject;
             registration.userNameField = userName.gameObject;

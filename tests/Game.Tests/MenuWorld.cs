@@ -119,6 +119,12 @@ namespace Game.Tests
             return master;
         }
 
+        /// <summary>A form field or button of a script: its own object with the component.</summary>
+        public static T Field<T>(string name) where T : Component
+        {
+            return new GameObject(name).AddComponent<T>();
+        }
+
         public static GameObject Child(GameObject parent, string name)
         {
             GameObject child = new GameObject(name);
